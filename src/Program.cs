@@ -1,0 +1,15 @@
+#if WINDOWS || XBOX
+namespace WindowsPhoneGame2
+{
+    static class Program
+    {
+        static void Main(string[] args)
+        {
+            using (Game1 game = new Game1())
+            {
+                game.Run();
+            }
+        }
+    }
+}
+#endif
