@@ -7,9 +7,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 
-#if WINDOWS
-using System.Windows.Forms;
-#endif
 
 
 

@@ -11,48 +11,6 @@ namespace WindowsPhoneGame2
 {
     partial class Strecke
     {
-        struct TSideDesc
-        {
-            public int[] e1;
-            public int[] e2;
-            public int[] e3;
-            public int[] e4;
-            public float[] s1;
-            public float[] s2;
-            public float[] s3;
-            public float[] s4;
-        }
-
-        struct TZoomSprite 
-        {
-            public int sourceX; 
-            public int sourceY;
-            public int sourceW;
-            public int sourceH;
-            public bool mirror;
-            public int scaleFac;
-            public float upFac;
-        }
-
-        struct TStreetTile
-        {
-            public int[] s;
-        }
-
-        struct Tcar
-        {
-            public int typ;
-            public int dirmode;
-            public int dirwait;
-            public int crashwait;
-            public float addspeed;
-            public float speed;
-            public float maxspeed;
-            public TXYZ position;
-            public int addSX;
-            public int addSY;
-        };
-
         public void drawStreet(SpriteBatch sb)
         {
             float MyPosition2 = MyPosition;
@@ -619,9 +577,8 @@ namespace WindowsPhoneGame2
             sb.Draw(musicselect, new Vector2(448, radioX + 135 - xOverlay), GammaColor.gammaColor);
 
 
-            // Visualization must be enabled before GetVisualizationData returns data. When nothing
-            // is playing, the fresh object is left at zero, so bars are flat.
-            MediaPlayer.IsVisualizationEnabled = true;
+            // GetVisualizationData fills the bars only while a song plays. When nothing is
+            // playing, the fresh object is left at zero, so bars are flat.
             visData = new VisualizationData();
 
             if (MediaPlayer.State == MediaState.Playing)
