@@ -36,13 +36,23 @@ namespace VirtualPad
             return NativeLibrary.GetExport(sdl, name);
         }
 
-        /// <summary>Attaches the pad once; MonoGame sees it as the first connected game pad.</summary>
+        /// <summary>
+        /// Attaches the pad, unless SDL already has it since it was last started; MonoGame sees it
+        /// as a connected game pad.
+        /// </summary>
         public static void Attach()
         {
-            if (joystick != IntPtr.Zero)
-                return;
             sdl = (IntPtr)typeof(Game).Assembly.GetType("Sdl").GetField("NativeLibrary", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
             ((delegate* unmanaged<uint, int>)Export("SDL_InitSubSystem"))(0x200 | 0x2000);
+            int count = ((delegate* unmanaged<int>)Export("SDL_NumJoysticks"))();
+            for (int i = 0; i < count; i++)
+            {
+                if (((delegate* unmanaged<int, int>)Export("SDL_JoystickIsVirtual"))(i) != 0)
+                {
+                    joystick = ((delegate* unmanaged<int, IntPtr>)Export("SDL_JoystickOpen"))(i);
+                    return;
+                }
+            }
 
             SDL_VirtualJoystickDesc desc = new SDL_VirtualJoystickDesc
             {
