@@ -15,11 +15,9 @@ namespace EasyStorage
 
     public static class EasyStorageSettings
     {
-        public static Language[] SupportedLanguages { get; private set; }
-
+        /// <summary>The folder device shows no prompts, so there is nothing to translate.</summary>
         public static void SetSupportedLanguages(params Language[] languages)
         {
-            SupportedLanguages = languages;
         }
     }
 

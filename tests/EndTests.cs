@@ -21,9 +21,7 @@ namespace WindowsPhoneGame2.Tests
         }
         static IEnumerable<object> TimeOutEndsTheRaceWithTheDriversLineScript(GameRun run)
         {
-            foreach (object step in ToRace(run))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run))
                 yield return step;
             GameRun.Set(run.Strecke, "MyPosition", 15900f);
             GameRun.Set(run.Strecke, "checkpointsdriven", 1);
@@ -39,9 +37,7 @@ namespace WindowsPhoneGame2.Tests
         static IEnumerable<object> SeventhCheckpointEndsTheRaceWithTheEndingScript(GameRun run)
         {
             Guide.SimulateTrialMode = false;
-            foreach (object step in ToRace(run))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run))
                 yield return step;
             VirtualPad.VirtualGamePad.Set("RT", 1);
             GameRun.Set(run.Strecke, "checkpointsdriven", 6);

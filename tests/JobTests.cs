@@ -148,9 +148,7 @@ namespace WindowsPhoneGame2.Tests
         public void DrivingAcceleratesSteersAndBrakes() { GameRun.Play(DrivingAcceleratesSteersAndBrakesScript); }
         static IEnumerable<object> DrivingAcceleratesSteersAndBrakesScript(GameRun run)
         {
-            foreach (object step in ToRace(run))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run))
                 yield return step;
             run.Draw = true;
             VirtualPad.VirtualGamePad.Set("RT", 1);
@@ -180,9 +178,7 @@ namespace WindowsPhoneGame2.Tests
         public void CheckpointsGiveTimeAndBonus() { GameRun.Play(CheckpointsGiveTimeAndBonusScript); }
         static IEnumerable<object> CheckpointsGiveTimeAndBonusScript(GameRun run)
         {
-            foreach (object step in ToRace(run))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run))
                 yield return step;
             run.Draw = true;
             VirtualPad.VirtualGamePad.Set("RT", 1);
@@ -206,9 +202,7 @@ namespace WindowsPhoneGame2.Tests
         public void DriverCommentsShowTheChosenDriversLinesOnlyWhenAsked() { GameRun.Play(DriverCommentsShowTheChosenDriversLinesOnlyWhenAskedScript); }
         static IEnumerable<object> DriverCommentsShowTheChosenDriversLinesOnlyWhenAskedScript(GameRun run)
         {
-            foreach (object step in ToRace(run))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run))
                 yield return step;
             run.Draw = true;
             Mirrortalk mirror = run.Race<Mirrortalk>("mirrortalk");
@@ -221,9 +215,7 @@ namespace WindowsPhoneGame2.Tests
             yield return run.Press("A");
             yield return When(() => run.Get<int>("gameState") == 0);
             yield return 10;
-            foreach (object step in ToRace(run, 0, 0, 1))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run, 0, 0, 1))
                 yield return step;
             VirtualPad.VirtualGamePad.Set("RT", 1);
             yield return When(() => run.Race<float>("MyPosition") > 800);
@@ -234,9 +226,7 @@ namespace WindowsPhoneGame2.Tests
         public void PauseHoldsTheRaceAndQuitsToTheMenu() { GameRun.Play(PauseHoldsTheRaceAndQuitsToTheMenuScript); }
         static IEnumerable<object> PauseHoldsTheRaceAndQuitsToTheMenuScript(GameRun run)
         {
-            foreach (object step in ToRace(run))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run))
                 yield return step;
             run.Draw = true;
             VirtualPad.VirtualGamePad.Set("RT", 1);
@@ -266,9 +256,7 @@ namespace WindowsPhoneGame2.Tests
         }
         static IEnumerable<object> EndOfRaceSavesTheHighscoreForTheNextStartScript(GameRun run)
         {
-            foreach (object step in ToRace(run))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run))
                 yield return step;
             VirtualPad.VirtualGamePad.Set("RT", 1);
             yield return 300;
@@ -323,9 +311,7 @@ namespace WindowsPhoneGame2.Tests
         public void LosingTheSaveDeviceDuringARacePausesIt() { GameRun.Play(LosingTheSaveDeviceDuringARacePausesItScript); }
         static IEnumerable<object> LosingTheSaveDeviceDuringARacePausesItScript(GameRun run)
         {
-            foreach (object step in ToRace(run))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run))
                 yield return step;
             Directory.Delete(run.SaveRoot, true);
             yield return 3;

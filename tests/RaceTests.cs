@@ -37,9 +37,7 @@ namespace WindowsPhoneGame2.Tests
         static IEnumerable<object> FullVersionExtendsTheTimeAtEveryCheckpointScript(GameRun run)
         {
             Guide.SimulateTrialMode = false;
-            foreach (object step in ToRace(run))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run))
                 yield return step;
             GameRun.Set(run.Strecke, "checkpointsdriven", 1);
             GameRun.Set(run.Strecke, "MyPosition", 16295f);
@@ -53,9 +51,7 @@ namespace WindowsPhoneGame2.Tests
         public void AutomaticShiftsAtTheShiftPointAndManualWaitsBetweenShifts() { GameRun.Play(AutomaticShiftsAtTheShiftPointAndManualWaitsBetweenShiftsScript); GameRun.Play(ManualGearWaitsBetweenShiftsScript); }
         static IEnumerable<object> AutomaticShiftsAtTheShiftPointAndManualWaitsBetweenShiftsScript(GameRun run)
         {
-            foreach (object step in ToRace(run))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run))
                 yield return step;
             float shiftPoint = run.Race<float>("confMaxSpeed1") * 0.9f;
             VirtualPad.VirtualGamePad.Set("RT", 1);
@@ -77,9 +73,7 @@ namespace WindowsPhoneGame2.Tests
         }
         static IEnumerable<object> ManualGearWaitsBetweenShiftsScript(GameRun run)
         {
-            foreach (object step in ToRace(run, 0, 1))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run, 0, 1))
                 yield return step;
             yield return run.Press("A");
             Assert.True(run.Race<bool>("gear"));
@@ -94,9 +88,7 @@ namespace WindowsPhoneGame2.Tests
         public void TrafficAndRoadsideObjectsStopTheCar() { GameRun.Play(TrafficAndRoadsideObjectsStopTheCarScript); }
         static IEnumerable<object> TrafficAndRoadsideObjectsStopTheCarScript(GameRun run)
         {
-            foreach (object step in ToRace(run))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run))
                 yield return step;
             Strecke.Tcar[] cars = run.Race<Strecke.Tcar[]>("cars");
             GameRun.Set(run.Strecke, "MySpeed", 2f);
@@ -126,9 +118,7 @@ namespace WindowsPhoneGame2.Tests
         public void SharpBendsAtSpeedMakeTheCarDriftWithSmoke() { GameRun.Play(SharpBendsAtSpeedMakeTheCarDriftWithSmokeScript); }
         static IEnumerable<object> SharpBendsAtSpeedMakeTheCarDriftWithSmokeScript(GameRun run)
         {
-            foreach (object step in ToRace(run))
-                yield return step;
-            foreach (object step in StartRace(run))
+            foreach (object step in ToRunningRace(run))
                 yield return step;
             int bend = Array.FindIndex(run.Race<int[]>("curveDesc"), c => c >= 14);
             GameRun.Set(run.Strecke, "MyPosition", bend * 100 + 30f);

@@ -36,6 +36,15 @@ namespace WindowsPhoneGame2.Tests
             yield return When(() => run.Get<int>("gameState") == 1);
         }
 
+        /// <summary>Through the menus into a race that has started, with the radio's first choice.</summary>
+        public static IEnumerable<object> ToRunningRace(GameRun run, int driver = 0, int gear = 0, int comments = 0)
+        {
+            foreach (object step in ToRace(run, driver, gear, comments))
+                yield return step;
+            foreach (object step in StartRace(run))
+                yield return step;
+        }
+
         /// <summary>On the radio, the music choice (steps down), then Start and the countdown.</summary>
         public static IEnumerable<object> StartRace(GameRun run, int music = 0)
         {
