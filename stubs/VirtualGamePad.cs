@@ -24,7 +24,8 @@ namespace VirtualPad
             public IntPtr name, userdata, update, setPlayerIndex, rumble, rumbleTriggers, setLED, sendEffect;
         }
 
-        // SDL's game controller buttons and axes, in SDL's order.
+        // SDL's game controller buttons and axes, in SDL's order; the triggers, the last two axes,
+        // run over the axis' whole range from released to fully pressed.
         static readonly string[] buttons = { "A", "B", "X", "Y", "BACK", "GUIDE", "START", "LS", "RS", "LB", "RB", "UP", "DOWN", "LEFT", "RIGHT" };
         static readonly string[] axes = { "LX", "LY", "RX", "RY", "LT", "RT" };
 
@@ -78,6 +79,8 @@ namespace VirtualPad
             int axis = Array.IndexOf(axes, control);
             if (button >= 0)
                 ((delegate* unmanaged<IntPtr, int, byte, int>)Export("SDL_JoystickSetVirtualButton"))(joystick, button, (byte)(value != 0 ? 1 : 0));
+            else if (axis >= 4)
+                ((delegate* unmanaged<IntPtr, int, short, int>)Export("SDL_JoystickSetVirtualAxis"))(joystick, axis, (short)(Math.Clamp(value, 0f, 1f) * 65535 - 32768));
             else if (axis >= 0)
                 ((delegate* unmanaged<IntPtr, int, short, int>)Export("SDL_JoystickSetVirtualAxis"))(joystick, axis, (short)(Math.Clamp(control == "LY" || control == "RY" ? -value : value, -1f, 1f) * 32767));
             else

@@ -154,24 +154,26 @@ namespace WindowsPhoneGame2.Tests
             VirtualPad.VirtualGamePad.Set("RT", 1);
             yield return 200;
             Assert.True(run.Race<float>("MySpeed") > 1f);
+            Assert.InRange(run.Race<int>("realScore"), (int)run.Race<float>("MyPosition") - 96, (int)run.Race<float>("MyPosition") - 93);
             float xpos = run.Race<float>("MyXpos");
             VirtualPad.VirtualGamePad.Set("LX", -1);
             yield return 20;
             Assert.True(run.Race<float>("MyXpos") > xpos + 0.2f);
             VirtualPad.VirtualGamePad.Set("LX", 0);
-            run.Autopilot = true;
-            yield return When(() => run.Race<bool>("gear"));
-            Assert.InRange(run.Race<int>("realScore"), (int)run.Race<float>("MyPosition") - 96, (int)run.Race<float>("MyPosition") - 93);
-            yield return When(() => run.Race<int>("ocarcount") > 0);
-            Hintergrund landscape = run.Race<Hintergrund>("hintergrund");
-            Assert.Equal(0, GameRun.Get<int>(landscape, "fadeCounter"));
-            GameRun.Set(run.Strecke, "MyPosition", 7900f);
-            yield return When(() => GameRun.Get<int>(landscape, "fadeCounter") == 50);
             VirtualPad.VirtualGamePad.Set("RT", 0);
             VirtualPad.VirtualGamePad.Set("LT", 1);
             float speed = run.Race<float>("MySpeed");
             yield return 30;
             Assert.True(run.Race<float>("MySpeed") < speed - 0.5f);
+            VirtualPad.VirtualGamePad.Set("LT", 0);
+            VirtualPad.VirtualGamePad.Set("RT", 1);
+            run.Autopilot = true;
+            yield return When(() => run.Race<bool>("gear"));
+            yield return When(() => run.Race<int>("ocarcount") > 0);
+            Hintergrund landscape = run.Race<Hintergrund>("hintergrund");
+            Assert.Equal(0, GameRun.Get<int>(landscape, "fadeCounter"));
+            GameRun.Set(run.Strecke, "MyPosition", 7900f);
+            yield return When(() => GameRun.Get<int>(landscape, "fadeCounter") == 50);
         }
 
         [Fact]
