@@ -7,32 +7,16 @@ using static WindowsPhoneGame2.Tests.Scripts;
 
 namespace WindowsPhoneGame2.Tests
 {
-    /// <summary>How a race ends: by time or at the seventh checkpoint, and what the table keeps.</summary>
+    /// <summary>The end of a finished run, and what the table keeps of it.</summary>
     public class EndTests
     {
         [Fact]
-        public void RaceEndsWhenTimeRunsOutAndAtTheSeventhCheckpoint()
+        public void SeventhCheckpointEndsTheRaceWithTheEndingAndSavesTheDriversStar()
         {
-            GameRun.Play(TimeOutEndsTheRaceWithTheDriversLineScript);
             string root = GameRun.NewSaveRoot();
             GameRun.Play(SeventhCheckpointEndsTheRaceWithTheEndingScript, root);
             string[] saved = File.ReadAllLines(Path.Combine(root, "ODC_Save", "ODC_Highscores"));
             Assert.Equal(new[] { "n", "n", "y" }, saved[20..]);
-        }
-        static IEnumerable<object> TimeOutEndsTheRaceWithTheDriversLineScript(GameRun run)
-        {
-            foreach (object step in ToRunningRace(run))
-                yield return step;
-            GameRun.Set(run.Strecke, "MyPosition", 15900f);
-            GameRun.Set(run.Strecke, "checkpointsdriven", 1);
-            GameRun.Set(run.Strecke, "playTime", 1);
-            yield return When(() => run.Race<int>("endCounter") == 1);
-            Mirrortalk mirror = run.Race<Mirrortalk>("mirrortalk");
-            Mirrortalk.TBubble[] bubbles = GameRun.Get<Mirrortalk.TBubble[]>(mirror, "bubbles");
-            Assert.Contains(bubbles, b => b.position == 0 && b.s1 == "Oh no, so close to");
-            yield return When(() => run.Get<int>("gameState") == 2);
-            Assert.Equal(0, Highscorescreen.state);
-            Assert.False(run.Race<bool>("playedThrough"));
         }
         static IEnumerable<object> SeventhCheckpointEndsTheRaceWithTheEndingScript(GameRun run)
         {

@@ -47,6 +47,7 @@ namespace WindowsPhoneGame2.Tests
         /// </summary>
         public static void Play(Func<GameRun, IEnumerable<object>> script, string saveRoot = null)
         {
+            bool ownFolder = saveRoot == null;
             ProcessStartInfo start = new ProcessStartInfo(Environment.ProcessPath);
             start.ArgumentList.Add("exec");
             start.ArgumentList.Add(typeof(GameRun).Assembly.Location);
@@ -62,6 +63,8 @@ namespace WindowsPhoneGame2.Tests
                 Assert.True(game.WaitForExit(600000), "The game did not end.");
                 Assert.True(game.ExitCode == 0, errors + output.Result);
             }
+            if (ownFolder && Directory.Exists(start.Environment["EASYSTORAGE_ROOT"]))
+                Directory.Delete(start.Environment["EASYSTORAGE_ROOT"], true);
         }
 
         /// <summary>The game's process: runs the script named by the class and method given.</summary>
