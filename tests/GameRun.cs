@@ -23,15 +23,12 @@ namespace WindowsPhoneGame2.Tests
         int wait;
         Func<bool> until;
         Stopwatch untilClock;
-        float lastXpos;
         Exception failure;
         readonly List<(string control, int frame)> releases = new List<(string, int)>();
 
         public int Frame;
         /// <summary>Frames are drawn only while this is set.</summary>
         public bool Draw;
-        /// <summary>While set, the left stick keeps the car in the middle of the road.</summary>
-        public bool Autopilot;
         public Game1 Game1;
         public string SaveRoot;
 
@@ -99,28 +96,12 @@ namespace WindowsPhoneGame2.Tests
             if (!Draw)
                 Game.SuppressDraw();
             foreach (var r in releases.FindAll(r => r.frame == Frame))
+            {
                 VirtualGamePad.Set(r.control, 0);
+                releases.Remove(r);
+            }
             try
             {
-                if (Autopilot)
-                {
-                    // Aims for the middle, or past the nearest car ahead when it is in the way.
-                    float xpos = Race<float>("MyXpos");
-                    float aim = 0f;
-                    float nearest = 80f;
-                    foreach (Strecke.Tcar car in Race<Strecke.Tcar[]>("cars"))
-                    {
-                        float lane = -car.position.x * 3;
-                        if (car.position.y > 0 && car.position.y < nearest && Math.Abs(lane - aim) < 1.2f)
-                        {
-                            nearest = car.position.y;
-                            aim = lane > 0 ? lane - 1.6f : lane + 1.6f;
-                        }
-                    }
-                    float off = xpos - aim;
-                    VirtualGamePad.Set("LX", Math.Clamp(off + (xpos - lastXpos) * 20, -1f, 1f));
-                    lastXpos = xpos;
-                }
                 if (until != null)
                 {
                     if (!until())

@@ -167,7 +167,6 @@ namespace WindowsPhoneGame2.Tests
             Assert.True(run.Race<float>("MySpeed") < speed - 0.5f);
             VirtualPad.VirtualGamePad.Set("LT", 0);
             VirtualPad.VirtualGamePad.Set("RT", 1);
-            run.Autopilot = true;
             yield return When(() => run.Race<bool>("gear"));
             yield return When(() => run.Race<int>("ocarcount") > 0);
             Hintergrund landscape = run.Race<Hintergrund>("hintergrund");
