@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 using static WindowsPhoneGame2.Tests.Scripts;
