@@ -616,6 +616,7 @@ namespace WindowsPhoneGame2
                             if (Player.IsSignedInToLive && Player.Privileges.AllowPurchaseContent)
                                 showSentence = false;
                         }
+                        break;
                     }
                     //Aus Demozwecken 32 was ehrlich eine dumme Entscheidung
                     if (state.IsKeyDown(Keys.Space))
@@ -623,6 +624,7 @@ namespace WindowsPhoneGame2
                         gameState = -5;
                         PromptMe();
                         MusicManager.playMenuMusic();
+                        break;
                     }
                 }
 

@@ -32,7 +32,7 @@ namespace VirtualPad
         static IntPtr sdl;
         static IntPtr joystick;
 
-        static IntPtr Export(string name)
+        internal static IntPtr Export(string name)
         {
             return NativeLibrary.GetExport(sdl, name);
         }

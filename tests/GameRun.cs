@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Threading.Tasks;
 using Microsoft.Xna.Framework;
@@ -140,6 +141,20 @@ namespace WindowsPhoneGame2.Tests
             VirtualGamePad.Set(control, 1);
             releases.Add((control, Frame + 3));
             return 4;
+        }
+
+        delegate int SdlPushEvent(byte[] sdlEvent);
+
+        /// <summary>Presses the space bar: SDL's key event, which MonoGame reads on the next frame.</summary>
+        public static void PressSpace()
+        {
+            // An SDL_Event of type SDL_KEYDOWN, pressed, with the space bar's scancode (44) and key (32).
+            byte[] keyDown = new byte[56];
+            BitConverter.TryWriteBytes(keyDown.AsSpan(0), 0x300);
+            keyDown[12] = 1;
+            BitConverter.TryWriteBytes(keyDown.AsSpan(16), 44);
+            BitConverter.TryWriteBytes(keyDown.AsSpan(20), 32);
+            Assert.Equal(1, Marshal.GetDelegateForFunctionPointer<SdlPushEvent>(VirtualGamePad.Export("SDL_PushEvent"))(keyDown));
         }
 
         string State()

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using EasyStorage;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
@@ -12,7 +14,7 @@ namespace WindowsPhoneGame2.Tests
     public class JobTests
     {
         [Fact]
-        public void TitleStartAsksForTheSaveDevice() { GameRun.Play(TitleStartAsksForTheSaveDeviceScript); }
+        public void TitleStartAsksForTheSaveDevice() { GameRun.Play(TitleStartAsksForTheSaveDeviceScript); GameRun.Play(SpaceOnTheTitleAsksForOneSaveDeviceScript); }
         static IEnumerable<object> TitleStartAsksForTheSaveDeviceScript(GameRun run)
         {
             run.Draw = true;
@@ -24,6 +26,14 @@ namespace WindowsPhoneGame2.Tests
             yield return When(() => Highscorescreen.saveDevice.IsReady);
             Assert.True(Directory.Exists(run.SaveRoot));
             yield return When(() => run.Get<int>("gameState") == 0);
+        }
+        static IEnumerable<object> SpaceOnTheTitleAsksForOneSaveDeviceScript(GameRun run)
+        {
+            yield return 5;
+            GameRun.PressSpace();
+            yield return 2;
+            Assert.Equal(-5, run.Get<int>("gameState"));
+            Assert.Single(run.Game1.Components.OfType<SharedSaveDevice>());
         }
 
         [Fact]
