@@ -549,7 +549,7 @@ namespace WindowsPhoneGame2
             }
             if (startWait > 222 && playTime >= 84 && MyPosition < 7000)
             {
-                sb.Draw(gosign, new Vector2((640 - readysign.Width / 2), 280), GammaColor.gammaColor);
+                sb.Draw(gosign, new Vector2((640 - gosign.Width / 2), 280), GammaColor.gammaColor);
             }
         }
 

@@ -439,7 +439,7 @@ namespace WindowsPhoneGame2
                 if (MyXpos < 0f)
                 {
                     drift = MySpeed * 0.1f;
-                    if (drift < -(confMaxSpeedte / 5f) * 0.2) drift = -(confMaxSpeedte / 5f) * 0.2f;
+                    if (drift > (confMaxSpeedte / 5f) * 0.2) drift = (confMaxSpeedte / 5f) * 0.2f;
 
                     initDrift = drift;
                     MySpeed = 0f;
@@ -451,7 +451,7 @@ namespace WindowsPhoneGame2
                 {
                     
                     drift = -MySpeed * 0.1f;
-                    if (drift > (confMaxSpeedte / 5f) * 0.2) drift = (confMaxSpeedte / 5f) * 0.2f;
+                    if (drift < -(confMaxSpeedte / 5f) * 0.2) drift = -(confMaxSpeedte / 5f) * 0.2f;
 
                     initDrift = drift;
                     MySpeed = 0f;
