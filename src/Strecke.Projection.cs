@@ -93,7 +93,7 @@ namespace WindowsPhoneGame2
             else
             {
                 float realwinkel = (stripeField[sid].endHWinkel - stripeField[sid].startHWinkel) * spos / 100 + stripeField[sid].startHWinkel;
-                p.z = stripeField[sid].rStartHZ - (float)(System.Math.Cos(((realwinkel) * 0.017453292519943295))) * stripeField[sid].Hradius;
+                p.z = stripeField[sid].rStartHZ - (float)System.Math.Cos(realwinkel * (Math.PI / 180)) * stripeField[sid].Hradius;
             }
 
             if (stripeField[sid].endWinkel == stripeField[sid].startWinkel)
@@ -104,8 +104,8 @@ namespace WindowsPhoneGame2
             else
             {
                 float realwinkel = (stripeField[sid].endWinkel - stripeField[sid].startWinkel) * spos / 100 + stripeField[sid].startWinkel;
-                p.x = stripeField[sid].rStartX - (float)(System.Math.Sin(((realwinkel) * 0.017453292519943295))) * stripeField[sid].radius;
-                p.y = stripeField[sid].rStartY - (float)(System.Math.Cos(((realwinkel) * 0.017453292519943295))) * stripeField[sid].radius;
+                p.x = stripeField[sid].rStartX - (float)System.Math.Sin(realwinkel * (Math.PI / 180)) * stripeField[sid].radius;
+                p.y = stripeField[sid].rStartY - (float)System.Math.Cos(realwinkel * (Math.PI / 180)) * stripeField[sid].radius;
             }
 
             return p;
@@ -115,7 +115,7 @@ namespace WindowsPhoneGame2
         {
             TXYZ youP = getP(youPos + 5);
             TXYZ youP2 = getP(youPos - 5);
-            return (float)(-System.Math.Atan2((youP.y - youP2.y), (youP.x - youP2.x)) + 1.5707963267948966);
+            return (float)(-System.Math.Atan2((youP.y - youP2.y), (youP.x - youP2.x)) + Math.PI / 2);
         }
 
         protected float getWinkel2(float youPos)
@@ -464,11 +464,11 @@ namespace WindowsPhoneGame2
             int testscrollup = (int)(((nar.z + camUp) * multiplier) / cameradistance);
 
             double tw = testwinkel1;
-            tw += 1.5707963267948966;
+            tw += Math.PI / 2;
 
             tw %= 2 * Math.PI;
-            double testscroll2 = -(tw / 6.283185307179586) * 5 * 2048f;
-            tw = -(tw / 6.283185307179586) * 6 * 2048f;
+            double testscroll2 = -(tw / (2 * Math.PI)) * 5 * 2048f;
+            tw = -(tw / (2 * Math.PI)) * 6 * 2048f;
 
             hintergrund.drawBack(sb, (int)(tw), (int)(testscroll2), testscrollup + halfheight);
         }
