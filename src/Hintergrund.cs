@@ -76,7 +76,7 @@ namespace WindowsPhoneGame2
             // Premultiplied brightness: the colour channels are scaled by the same fraction as the
             // opacity, then by the global gamma. Example: alpha 50 with gammaMultiply 255 gives b
             // = 127 and opacity = 127.
-            int b = (int)(alpha*255f/100*(float)GammaColor.gammaMultiply/255);
+            int b = (int)(alpha*255f/100*GammaColor.gammaMultiply/255);
             int opacity = (int)(alpha*255f/100);
 
             int mod1 = x1;
@@ -147,7 +147,7 @@ namespace WindowsPhoneGame2
         /// </summary>
         public void drawBackBlueSky(SpriteBatch sb, int x1, int x2, int y, int alpha)
         {
-            int b = (int)(alpha * 255f / 100 * (float)GammaColor.gammaMultiply / 255);
+            int b = (int)(alpha * 255f / 100 * GammaColor.gammaMultiply / 255);
             int opacity = (int)(alpha * 255f / 100);
 
             int mod1 = x1;
@@ -208,7 +208,7 @@ namespace WindowsPhoneGame2
         /// </summary>
         public void drawBackCanion(SpriteBatch sb, int x1, int x2, int y, int alpha)
         {
-            int b = (int)(alpha * 255f / 100 * (float)GammaColor.gammaMultiply / 255);
+            int b = (int)(alpha * 255f / 100 * GammaColor.gammaMultiply / 255);
             int opacity = (int)(alpha * 255f / 100);
 
             int mod1 = x1;
@@ -272,7 +272,7 @@ namespace WindowsPhoneGame2
         /// </summary>
         public void drawBackHills(SpriteBatch sb, int x1, int x2, int y, int alpha)
         {
-            int b = (int)(alpha * 255f / 100 * (float)GammaColor.gammaMultiply / 255);
+            int b = (int)(alpha * 255f / 100 * GammaColor.gammaMultiply / 255);
             int opacity = (int)(alpha * 255f / 100);
 
             int mod1 = x1;
@@ -332,7 +332,7 @@ namespace WindowsPhoneGame2
         /// </summary>
         public void drawBackCity(SpriteBatch sb, int x1, int x2, int y, int alpha)
         {
-            int b = (int)(alpha * 255f / 100 * (float)GammaColor.gammaMultiply / 255);
+            int b = (int)(alpha * 255f / 100 * GammaColor.gammaMultiply / 255);
             int opacity = (int)(alpha * 255f / 100);
 
             int mod1 = x1;
@@ -393,7 +393,7 @@ namespace WindowsPhoneGame2
         /// </summary>
         public void drawBackMaori(SpriteBatch sb, int x1, int x2, int y, int alpha)
         {
-            int b = (int)(alpha * 255f / 100 * (float)GammaColor.gammaMultiply / 255);
+            int b = (int)(alpha * 255f / 100 * GammaColor.gammaMultiply / 255);
             int opacity = (int)(alpha * 255f / 100);
 
             int mod1 = x1;
@@ -453,7 +453,7 @@ namespace WindowsPhoneGame2
         /// </summary>
         public void drawBackODC(SpriteBatch sb, int x1, int x2, int y, int alpha)
         {
-            int b = (int)(alpha * 255f / 100 * (float)GammaColor.gammaMultiply / 255);
+            int b = (int)(alpha * 255f / 100 * GammaColor.gammaMultiply / 255);
             int opacity = (int)(alpha * 255f / 100);
 
             int mod1 = x1;

@@ -91,7 +91,7 @@ namespace WindowsPhoneGame2
                             musicChange = 2;
                             MediaPlayer.IsRepeating = false;
                             brazilMusicVolume = 100;
-                            MediaPlayer.Volume = ((float)(brazilMusicVolume) / 100f) * Global.musicVol;
+                            MediaPlayer.Volume = (brazilMusicVolume / 100f) * Global.musicVol;
                             // Resetting to Stopped keeps the next shuffle block in this same call
                             // from seeing a Playing-to-Stopped change and skipping a track at
                             // once. The state is read again at the end of the call.
@@ -112,7 +112,7 @@ namespace WindowsPhoneGame2
                             musicChange = 3;
                             MediaPlayer.IsRepeating = false;
                             electricMusicVolume = 100;
-                            MediaPlayer.Volume = ((float)(electricMusicVolume) / 100f) * Global.musicVol;
+                            MediaPlayer.Volume = (electricMusicVolume / 100f) * Global.musicVol;
                             previousMediaState = MediaState.Stopped;
                         }
                     }
@@ -131,7 +131,7 @@ namespace WindowsPhoneGame2
                             musicChange = 1;
                             MediaPlayer.IsRepeating = false;
                             pirMusicVolume = 100;
-                            MediaPlayer.Volume = ((float)(pirMusicVolume) / 100f) * Global.musicVol;
+                            MediaPlayer.Volume = (pirMusicVolume / 100f) * Global.musicVol;
                             previousMediaState = MediaState.Stopped;
                         }
                     }
@@ -156,7 +156,7 @@ namespace WindowsPhoneGame2
                     miamiMusicVolume--;
                     // Volume is a percentage of the user setting. For example, a counter of 50
                     // with Global.musicVol at 0.8 gives 0.5 × 0.8 = 0.4.
-                    MediaPlayer.Volume = ((float)(miamiMusicVolume) / 100f) * Global.musicVol;
+                    MediaPlayer.Volume = (miamiMusicVolume / 100f) * Global.musicVol;
 
                     if (miamiMusicVolume == 0)
                     {
@@ -174,11 +174,11 @@ namespace WindowsPhoneGame2
                     pirMusicVolume--;
                     if (whichMusic > -1)
                     {
-                        MediaPlayer.Volume = ((float)(pirMusicVolume) / 100f) * Global.musicVol;
+                        MediaPlayer.Volume = (pirMusicVolume / 100f) * Global.musicVol;
                     }
                     else
                     {
-                        MediaPlayer.Volume = ((float)(pirMusicVolume) / 100f) * Global.musicVol;
+                        MediaPlayer.Volume = (pirMusicVolume / 100f) * Global.musicVol;
                     }
 
                     if (pirMusicVolume == 0)
@@ -202,11 +202,11 @@ namespace WindowsPhoneGame2
                     electricMusicVolume--;
                     if (whichMusic > -1)
                     {
-                        MediaPlayer.Volume = ((float)(electricMusicVolume) / 100f) * Global.musicVol;
+                        MediaPlayer.Volume = (electricMusicVolume / 100f) * Global.musicVol;
                     }
                     else
                     {
-                        MediaPlayer.Volume = ((float)(electricMusicVolume) / 100f) * Global.musicVol;
+                        MediaPlayer.Volume = (electricMusicVolume / 100f) * Global.musicVol;
                     }
 
                     if (electricMusicVolume == 0)
@@ -231,11 +231,11 @@ namespace WindowsPhoneGame2
                     brazilMusicVolume--;
                     if (whichMusic > -1)
                     {
-                        MediaPlayer.Volume = ((float)(brazilMusicVolume) / 100f) * Global.musicVol;
+                        MediaPlayer.Volume = (brazilMusicVolume / 100f) * Global.musicVol;
                     }
                     else
                     {
-                        MediaPlayer.Volume = ((float)(brazilMusicVolume) / 100f) * Global.musicVol;
+                        MediaPlayer.Volume = (brazilMusicVolume / 100f) * Global.musicVol;
                     }
 
                     if (brazilMusicVolume == 0)
@@ -260,7 +260,7 @@ namespace WindowsPhoneGame2
                 if (fallingMusicVolume > 0)
                 {
                     fallingMusicVolume--;
-                    MediaPlayer.Volume = ((float)(fallingMusicVolume) / 100f) * Global.musicVol;
+                    MediaPlayer.Volume = (fallingMusicVolume / 100f) * Global.musicVol;
 
                     if (fallingMusicVolume == 0)
                     {
@@ -279,7 +279,7 @@ namespace WindowsPhoneGame2
             MediaPlayer.Play(miamiMusic);
             MediaPlayer.IsRepeating = true;
             miamiMusicVolume = 100;
-            MediaPlayer.Volume = ((float)(miamiMusicVolume) / 100f) * Global.musicVol;
+            MediaPlayer.Volume = (miamiMusicVolume / 100f) * Global.musicVol;
 
 
         }
@@ -299,7 +299,7 @@ namespace WindowsPhoneGame2
             MediaPlayer.Play(fallingMusic);
             MediaPlayer.IsRepeating = true;
             fallingMusicVolume = 100;
-            MediaPlayer.Volume = ((float)(fallingMusicVolume) / 100f) * Global.musicVol;
+            MediaPlayer.Volume = (fallingMusicVolume / 100f) * Global.musicVol;
         }
 
         public static void endHighscoreMusic()
@@ -350,7 +350,7 @@ namespace WindowsPhoneGame2
                 MediaPlayer.Play(pirMusic);
                 musicChange = 1;
                 pirMusicVolume = 100;
-                MediaPlayer.Volume = ((float)(pirMusicVolume) / 100f) * Global.musicVol;
+                MediaPlayer.Volume = (pirMusicVolume / 100f) * Global.musicVol;
 
 
             }
@@ -360,7 +360,7 @@ namespace WindowsPhoneGame2
                 musicChange = 1;
                 MediaPlayer.IsRepeating = true;
                 pirMusicVolume = 100;
-                MediaPlayer.Volume = ((float)(pirMusicVolume) / 100f) * Global.musicVol;
+                MediaPlayer.Volume = (pirMusicVolume / 100f) * Global.musicVol;
 
             }
 
@@ -370,7 +370,7 @@ namespace WindowsPhoneGame2
                 musicChange = 3;
                 MediaPlayer.IsRepeating = true;
                 electricMusicVolume = 100;
-                MediaPlayer.Volume = ((float)(electricMusicVolume) / 100f) * Global.musicVol;
+                MediaPlayer.Volume = (electricMusicVolume / 100f) * Global.musicVol;
 
 
 
@@ -382,7 +382,7 @@ namespace WindowsPhoneGame2
                 musicChange = 2;
                 MediaPlayer.IsRepeating = true;
                 brazilMusicVolume = 100;
-                MediaPlayer.Volume = ((float)(brazilMusicVolume) / 100f) * Global.musicVol;
+                MediaPlayer.Volume = (brazilMusicVolume / 100f) * Global.musicVol;
 
 
 

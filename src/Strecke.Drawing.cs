@@ -64,8 +64,8 @@ namespace WindowsPhoneGame2
                 // Actual screen rows covered by this depth slice after curve height (z) and camera
                 // lift. On hills one slice may span several rows or none, so rows in between are
                 // filled by interpolating depth below.
-                int rrrx = (int)(((float)p2.z + camUp) * multiplier / (float)lwr);
-                int ddd2 = (int)(((float)p1.z + camUp) * multiplier / (float)wr);
+                int rrrx = (int)((p2.z + camUp) * multiplier / lwr);
+                int ddd2 = (int)((p1.z + camUp) * multiplier / wr);
 
                 int diff = rrrx - ddd2;
 
@@ -76,15 +76,15 @@ namespace WindowsPhoneGame2
                     // midpoint is used instead to avoid dividing by zero.
                     if (diff != 0)
                     {
-                        wr2 = 5f / (((float)j + (float)(n - ddd2) / (float)(diff)) / halfheight);
+                        wr2 = 5f / ((j + (float)(n - ddd2) / diff) / halfheight);
                     }
                     else
                     {
-                        wr2 = (5f / (((float)j + 0.5f) / halfheight));
+                        wr2 = (5f / ((j + 0.5f) / halfheight));
                     }
                     // Each street segment is 100 depth units long; this selects the stripeField
                     // entry for the segment under this row.
-                    int street = (int)((float)(wr2 + MyPosition2) / 100);
+                    int street = (int)((wr2 + MyPosition2) / 100);
                     
                     TXYZ cp_neu = getCurve(MyPosition2, wr2 + MyPosition2, winkel1, winkel2);
 
@@ -95,23 +95,23 @@ namespace WindowsPhoneGame2
                     // Width and x offset scale by multiplier/depth for perspective. The stripe
                     // pattern repeats every 16 units in 4 phases of 4 units each, so (pos % 16)/4
                     // picks phase 0..3.
-                    stripe(sb, halfheight + n, (int)((float)(cp_neu.w) * (multiplier / wr2)), (int)((float)(cp_neu.x) * multiplier / (float)wr2), 1,
-                        stripeField[street].s[((int)((float)(MyPosition2 + wr2) % 16) / 4)], aktsrip);
+                    stripe(sb, halfheight + n, (int)(cp_neu.w * (multiplier / wr2)), (int)(cp_neu.x * multiplier / wr2), 1,
+                        stripeField[street].s[((int)((MyPosition2 + wr2) % 16) / 4)], aktsrip);
                     
                 }
 
                 // Roadside object slots are 100/16 = 6.25 units apart. poss8..poss9 are the slot
                 // indices falling inside this slice, e.g. depth 100 to 125 gives slots 16 to 19.
-                int poss8 = (int)((float)(lwr / 100) * 16f);
-                int poss9 = (int)((float)(wr / 100) * 16f);
+                int poss8 = (int)(lwr / 100 * 16f);
+                int poss9 = (int)(wr / 100 * 16f);
 
                 // Slots are visited from far to near so closer signs are drawn over farther ones.
                 for (int l = poss9 - 1; l >= poss8; l--) 
                 {
                     // Slot index within the 16-slot segment, shifted by the player's position
                     // (0.16 = 16/100) so objects stay fixed to the road as it scrolls.
-                    int sidepos = (int)((float)(l + MyPosition2 * 0.16f) % 16);
-                    int strIndex = (int)((float)((float)l / 16f * 100f + MyPosition2) / 100);
+                    int sidepos = (int)((l + MyPosition2 * 0.16f) % 16);
+                    int strIndex = (int)((l / 16f * 100f + MyPosition2) / 100);
 
                     // Each slot holds up to four sprite layers (e1..e4); index 0 means empty, and
                     // the slot is skipped when all four are 0.
@@ -133,7 +133,7 @@ namespace WindowsPhoneGame2
                         {
                             // Sprite height in pixels is scaleFac*multiplier/depth; width keeps
                             // the source aspect ratio.
-                            ddd1 = (int)((float)(zoomSprites[wr1].scaleFac) * multiplier / wr3);
+                            ddd1 = (int)(zoomSprites[wr1].scaleFac * multiplier / wr3);
                             asxx = ddd1 * zoomSprites[wr1].sourceW / zoomSprites[wr1].sourceH;
                             asss = sideDescs[stripeDesc[strIndex]].s1[sidepos];
                             // Lateral offsets are pushed outward by half of sizeDesc for this
@@ -149,15 +149,15 @@ namespace WindowsPhoneGame2
                             if (zoomSprites[wr1].mirror == false)
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)(((float)(cp_neu.x + asss)) * multiplier / (float)wr3) + halfwidth - (asxx / 2),
-                                        (int)(((float)(cp_neu.z + camUp)) * multiplier / (float)wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
+                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - (asxx / 2),
+                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
                                             asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX, zoomSprites[wr1].sourceY, zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceH), GammaColor.gammaColor);
                             }
                             else
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)(((float)(cp_neu.x + asss)) * multiplier / (float)wr3) + halfwidth - (asxx / 2),
-                                        (int)(((float)(cp_neu.z + camUp)) * multiplier / (float)wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
+                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - (asxx / 2),
+                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
                                             asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX + zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceY, -zoomSprites[wr1].sourceW,
                                                 zoomSprites[wr1].sourceH), GammaColor.gammaColor);
                             }
@@ -165,7 +165,7 @@ namespace WindowsPhoneGame2
                         wr1 = sideDescs[stripeDesc[strIndex]].e2[sidepos];
                         if (wr1 > 0)
                         {
-                            ddd1 = (int)((float)(zoomSprites[wr1].scaleFac) * multiplier / wr3);
+                            ddd1 = (int)(zoomSprites[wr1].scaleFac * multiplier / wr3);
                             asxx = ddd1 * zoomSprites[wr1].sourceW / zoomSprites[wr1].sourceH;
                             asss = sideDescs[stripeDesc[strIndex]].s2[sidepos];
                             if (strIndex > 0)
@@ -176,15 +176,15 @@ namespace WindowsPhoneGame2
                             if (zoomSprites[wr1].mirror == false)
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)(((float)(cp_neu.x + asss)) * multiplier / (float)wr3) + halfwidth - asxx / 2,
-                                        (int)(((float)(cp_neu.z + camUp)) * multiplier / (float)wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
+                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - asxx / 2,
+                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
                                             asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX, zoomSprites[wr1].sourceY, zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceH), GammaColor.gammaColor);
                             }
                             else
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)(((float)(cp_neu.x + asss)) * multiplier / (float)wr3) + halfwidth - asxx / 2,
-                                        (int)(((float)(cp_neu.z + camUp)) * multiplier / (float)wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
+                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - asxx / 2,
+                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
                                             asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX + zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceY, -zoomSprites[wr1].sourceW,
                                                 zoomSprites[wr1].sourceH), GammaColor.gammaColor);
                             }
@@ -192,7 +192,7 @@ namespace WindowsPhoneGame2
                         wr1 = sideDescs[stripeDesc[strIndex]].e3[sidepos];
                         if (wr1 > 0)
                         {
-                            ddd1 = (int)((float)(zoomSprites[wr1].scaleFac) * multiplier / wr3);
+                            ddd1 = (int)(zoomSprites[wr1].scaleFac * multiplier / wr3);
                             asxx = ddd1 * zoomSprites[wr1].sourceW / zoomSprites[wr1].sourceH;
                             asss = sideDescs[stripeDesc[strIndex]].s3[sidepos];
                             if (strIndex > 0)
@@ -203,15 +203,15 @@ namespace WindowsPhoneGame2
                             if (zoomSprites[wr1].mirror == false)
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)(((float)(cp_neu.x + asss)) * multiplier / (float)wr3) + halfwidth - asxx / 2,
-                                        (int)(((float)(cp_neu.z + camUp)) * multiplier / (float)wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
+                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - asxx / 2,
+                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
                                             asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX, zoomSprites[wr1].sourceY, zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceH), GammaColor.gammaColor);
                             }
                             else
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)(((float)(cp_neu.x + asss)) * multiplier / (float)wr3) + halfwidth - asxx / 2,
-                                        (int)(((float)(cp_neu.z + camUp)) * multiplier / (float)wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
+                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - asxx / 2,
+                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
                                             asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX + zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceY, -zoomSprites[wr1].sourceW,
                                                 zoomSprites[wr1].sourceH), GammaColor.gammaColor);
                             }
@@ -219,7 +219,7 @@ namespace WindowsPhoneGame2
                         wr1 = sideDescs[stripeDesc[strIndex]].e4[sidepos];
                         if (wr1 > 0)
                         {
-                            ddd1 = (int)((float)(zoomSprites[wr1].scaleFac) * multiplier / wr3);
+                            ddd1 = (int)(zoomSprites[wr1].scaleFac * multiplier / wr3);
                             asxx = ddd1 * zoomSprites[wr1].sourceW / zoomSprites[wr1].sourceH;
                             asss = sideDescs[stripeDesc[strIndex]].s4[sidepos];
                             if (strIndex > 0)
@@ -230,15 +230,15 @@ namespace WindowsPhoneGame2
                             if (zoomSprites[wr1].mirror == false)
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)(((float)(cp_neu.x + asss)) * multiplier / (float)wr3) + halfwidth - asxx / 2,
-                                        (int)(((float)(cp_neu.z + camUp)) * multiplier / (float)wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
+                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - asxx / 2,
+                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
                                             asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX, zoomSprites[wr1].sourceY, zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceH), GammaColor.gammaColor);
                             }
                             else
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)(((float)(cp_neu.x + asss)) * multiplier / (float)wr3) + halfwidth - asxx / 2,
-                                        (int)(((float)(cp_neu.z + camUp)) * multiplier / (float)wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
+                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - asxx / 2,
+                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
                                             asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX + zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceY, -zoomSprites[wr1].sourceW,
                                                 zoomSprites[wr1].sourceH), GammaColor.gammaColor);
                             }
@@ -248,7 +248,7 @@ namespace WindowsPhoneGame2
 
                 // Cars are drawn two rows behind the current road row. This places them after the
                 // road rows that lie in front of them, giving simple depth sorting.
-                int zr = (int)(j - 2);
+                int zr = j - 2;
                 if (zr >= 0) 
                 {
                     for (int k = 1; k <= stripeCounter[zr]; k++) 
@@ -257,7 +257,7 @@ namespace WindowsPhoneGame2
                         TXYZ cpos2 = getCurve(MyPosition2, cars[lt[zr, k]].position.y + MyPosition2 + 10, winkel1, winkel2);
 
                         // Car lateral position x ranges from -1 to 1 across the half road width w.
-                        float screenX = (cpos1.x + (float)(cars[lt[zr, k]].position.x * cpos1.w * 0.5f)) * multiplier / cars[lt[zr, k]].position.y + halfwidth;
+                        float screenX = (cpos1.x + cars[lt[zr, k]].position.x * cpos1.w * 0.5f) * multiplier / cars[lt[zr, k]].position.y + halfwidth;
 
                         bool left = false;
 
@@ -298,22 +298,22 @@ namespace WindowsPhoneGame2
                             lastSprite += 2;
                         }
 
-                        int dddf = (int)((float)(carTyps[lastSprite].scaleFac) * multiplier / cars[lt[zr, k]].position.y);
+                        int dddf = (int)(carTyps[lastSprite].scaleFac * multiplier / cars[lt[zr, k]].position.y);
                         int asxxf = dddf * carTyps[lastSprite].sourceW / carTyps[lastSprite].sourceH;
 
                         if (!left)
                         {
                             sb.Draw(schilder,
-                                new Rectangle((int)((float)(cpos1.x + (float)(cars[lt[zr, k]].position.x * cpos1.w * 0.5f)) * multiplier / (float)cars[lt[zr, k]].position.y) + halfwidth - asxxf / 2,
-                                    (int)(((float)(cpos1.z + camUp) * multiplier / cars[lt[zr, k]].position.y)) + halfheight - (int)(dddf * carTyps[lastSprite].upFac),
+                                new Rectangle((int)((cpos1.x + cars[lt[zr, k]].position.x * cpos1.w * 0.5f) * multiplier / cars[lt[zr, k]].position.y) + halfwidth - asxxf / 2,
+                                    (int)((cpos1.z + camUp) * multiplier / cars[lt[zr, k]].position.y) + halfheight - (int)(dddf * carTyps[lastSprite].upFac),
                                         asxxf, dddf), new Rectangle(carTyps[lastSprite].sourceX + cars[lt[zr, k]].addSX, carTyps[lastSprite].sourceY + cars[lt[zr, k]].addSY,
                                             carTyps[lastSprite].sourceW, carTyps[lastSprite].sourceH), GammaColor.gammaColor);
                         }
                         if (left)
                         {
                             sb.Draw(schilder,
-                                new Rectangle((int)((float)(cpos1.x + (float)(cars[lt[zr, k]].position.x * cpos1.w * 0.5f)) * multiplier / (float)cars[lt[zr, k]].position.y) + halfwidth - asxxf / 2,
-                                    (int)(((float)(cpos1.z + camUp) * multiplier / cars[lt[zr, k]].position.y)) + halfheight - (int)(dddf * carTyps[lastSprite].upFac),
+                                new Rectangle((int)((cpos1.x + cars[lt[zr, k]].position.x * cpos1.w * 0.5f) * multiplier / cars[lt[zr, k]].position.y) + halfwidth - asxxf / 2,
+                                    (int)((cpos1.z + camUp) * multiplier / cars[lt[zr, k]].position.y) + halfheight - (int)(dddf * carTyps[lastSprite].upFac),
                                         asxxf, dddf), new Rectangle(carTyps[lastSprite].sourceX + carTyps[lastSprite].sourceW + cars[lt[zr, k]].addSX, carTyps[lastSprite].sourceY + cars[lt[zr, k]].addSY,
                                             -carTyps[lastSprite].sourceW, carTyps[lastSprite].sourceH), GammaColor.gammaColor);
                         }

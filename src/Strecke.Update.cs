@@ -245,7 +245,7 @@ namespace WindowsPhoneGame2
             // 60, which maps to 0 to 1.
             if (startBloedsinn > 0)
             {
-                accelBalance = (float)startBloedsinn/(float)60;
+                accelBalance = startBloedsinn / 60f;
             }
 
 
@@ -543,7 +543,7 @@ namespace WindowsPhoneGame2
 
             if (MySpeed < confMaxSpeedte*0.1) driftSoundGo = 0;
 
-            driftSoundInstance.Volume = ((float)(driftSoundGo / 100f))*Global.soundVol;
+            driftSoundInstance.Volume = (driftSoundGo / 100f)*Global.soundVol;
 
             if (gearswitchwait > 0 && accel != false) {
                 if (genUpdate % 2 == 1) {
@@ -687,7 +687,7 @@ namespace WindowsPhoneGame2
             {
                 rumble = rumble - 2;
                 if (rumble < 0) rumble = 0;
-                GamePad.SetVibration(LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One), (float)(rumble / 100f), (float)(rumble / 100f));
+                GamePad.SetVibration(LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One), rumble / 100f, rumble / 100f);
             }
 
 
@@ -990,7 +990,7 @@ namespace WindowsPhoneGame2
 
                 if (oldPauseSelect != pauseSelect) updownsound.Play();
 
-                puseSelectY = puseSelectY * 0.8f + ((float)pauseSelect * 40f) * 0.2f;
+                puseSelectY = puseSelectY * 0.8f + (pauseSelect * 40f) * 0.2f;
                 
                 if (start && pauseSelect == 0)
                 {
@@ -1253,7 +1253,7 @@ namespace WindowsPhoneGame2
                     {
                         if (endCounter <= 100)
                         {
-                            MediaPlayer.Volume = (1f - (float)endCounter / 100f) * Global.musicVol;
+                            MediaPlayer.Volume = (1f - endCounter / 100f) * Global.musicVol;
                             if (endCounter == 100)
                             {
                                 motorInstance[0].Stop();
