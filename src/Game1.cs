@@ -195,10 +195,7 @@ namespace WindowsPhoneGame2
             tmc.realApush = false;
             tmc.realStartpush = false;
 
-            // The new KeyboardState is replaced at once by GetState. Only the polled value is
-            // used.
-            KeyboardState state = new KeyboardState();
-            state = Keyboard.GetState();
+            KeyboardState state = Keyboard.GetState();
 
             if (state.IsKeyDown(Keys.Up))
                 tmc.upPush = true;
@@ -505,19 +502,14 @@ namespace WindowsPhoneGame2
 
             abselectend = Content.Load<Texture2D>("abselectend");
 
-            SoundEffect tempInStart = Content.Load<SoundEffect>("sounds/startgame");
-            startgame = tempInStart.CreateInstance();
-            SoundEffect tempInPad = Content.Load<SoundEffect>("sounds/startpad");
-            startpad = tempInPad.CreateInstance();
-            SoundEffect tempInswooshin = Content.Load<SoundEffect>("sounds/swooshin");
-            swooshin = tempInswooshin.CreateInstance();
-            SoundEffect tempInswooshout = Content.Load<SoundEffect>("sounds/swooshout");
-            swooshout = tempInswooshout.CreateInstance();
+            startgame = Content.Load<SoundEffect>("sounds/startgame").CreateInstance();
+            startpad = Content.Load<SoundEffect>("sounds/startpad").CreateInstance();
+            swooshin = Content.Load<SoundEffect>("sounds/swooshin").CreateInstance();
+            swooshout = Content.Load<SoundEffect>("sounds/swooshout").CreateInstance();
             updownmenu = Content.Load<SoundEffect>("sounds/updownmenu");
             rollsound = Content.Load<SoundEffect>("sounds/rollsound");
             mainupdown = Content.Load<SoundEffect>("sounds/mainupdown");
-            SoundEffect tempInselect = Content.Load<SoundEffect>("sounds/select");
-            select = tempInselect.CreateInstance();
+            select = Content.Load<SoundEffect>("sounds/select").CreateInstance();
 
             bilder[0] = Content.Load<Texture2D>("movie/4");
             bilder[1] = Content.Load<Texture2D>("movie/14");
@@ -575,8 +567,7 @@ namespace WindowsPhoneGame2
                 skyline.Update(gameTime);
                 MusicManager.updateMusicManager();
 
-            KeyboardState state = new KeyboardState();
-            state = Keyboard.GetState();
+            KeyboardState state = Keyboard.GetState();
 
           
             // backTime advances here, before the state blocks, so the reset at 30 happens while
