@@ -153,7 +153,7 @@ namespace WindowsPhoneGame2
         int selectedGear;
         int selectedComic;
         int infade;
-        int gnullup;
+        int titleFrames;
         /// <summary>
         /// Counter for going back out of the selection screens. Frames 1 to 29 fade out, frame 30
         /// resets the menu behind the black, and frames 30 to 59 fade in. It returns to 0 at 60.
@@ -329,7 +329,7 @@ namespace WindowsPhoneGame2
 
         public Game1()
         {
-            gnullup = 0;
+            titleFrames = 0;
 	        GammaColor.initGammaColor();
 
             graphics = new GraphicsDeviceManager(this);
@@ -586,7 +586,7 @@ namespace WindowsPhoneGame2
             // and every later read goes through it.
             if (gameState == -1)
             {
-                  gnullup++;
+                  titleFrames++;
                 for (int i = 0; i < 4; i++)
                 {
                     if (GamePad.GetState( (PlayerIndex)(i)).Buttons.Start == ButtonState.Pressed)
@@ -1016,7 +1016,7 @@ namespace WindowsPhoneGame2
 
 
 
-                int effectMap = 0;
+                int steering = 0;
                 bool trigRight = false;
                 bool trigLeft = false;
 
@@ -1034,41 +1034,40 @@ namespace WindowsPhoneGame2
 
                 // Steering ranges from -100 to 100, with the sign flipped so left is positive. The
                 // D-pad overrides the stick with full lock.
-                effectMap = (int) (GamePad.GetState(LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One)).ThumbSticks.Left.X * 100) * -1;
+                steering = (int) (GamePad.GetState(LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One)).ThumbSticks.Left.X * 100) * -1;
 
                 if (GamePad.GetState(LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One)).DPad.Left == ButtonState.Pressed)
-                    effectMap = 100;
+                    steering = 100;
                 if (GamePad.GetState(LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One)).DPad.Right == ButtonState.Pressed)
-                    effectMap = -100;
+                    steering = -100;
 
-                bool shootWait;
+                bool aHeld;
 
                 if (GamePad.GetState(LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One)).Buttons.A == ButtonState.Pressed)
-                    shootWait = true;
+                    aHeld = true;
                 else
-                    shootWait = false;
+                    aHeld = false;
 
 
 
 
                 TMenuControls tmc = getMenuControls();
 
-                bool andereSeite = false;
-                bool dreieckA = false;
+                bool upPressed = false;
+                bool downPressed = false;
                 bool pauseA = false;
                 bool pauseApressed = false;
                 bool pauseStartpressed = false;
 
              
-                // Up, down and A are passed as one-frame edges. shootWait instead reports A as
-                // held.
+                // Up, down and A are passed as one-frame edges. aHeld instead reports A as held.
                 if (tmc.upPush && !oldMenuControls.upPush)
                 {
-                    andereSeite = true;
+                    upPressed = true;
                 }
                 if (tmc.downPush && !oldMenuControls.downPush)
                 {
-                    dreieckA = true;
+                    downPressed = true;
                 }
                 if (tmc.aPush && !oldMenuControls.aPush)
                     pauseA = true;
@@ -1080,7 +1079,7 @@ namespace WindowsPhoneGame2
                     pauseStartpressed = true;
                 
 
-                strecke.updateGame(trigRight, trigLeft, effectMap, shootWait, andereSeite, dreieckA, pauseA, pauseApressed, pauseStartpressed);
+                strecke.updateGame(trigRight, trigLeft, steering, aHeld, upPressed, downPressed, pauseA, pauseApressed, pauseStartpressed);
 
                 // Both events lead through resetMenu. Game over goes to the highscore screen with
                 // its current contents instead of back to the menu.
@@ -1102,14 +1101,14 @@ namespace WindowsPhoneGame2
             {
                 TMenuControls tmc = getMenuControls();
 
-                bool dreieckA = false;
+                bool aPressed = false;
                 if (tmc.aPush && !oldMenuControls.aPush)
                 {
-                    dreieckA = true;
+                    aPressed = true;
                 }
 
 
-                Highscorescreen.updateHintergund(dreieckA);
+                Highscorescreen.updateHintergund(aPressed);
 
                 // At counter 100 in state 4 the highscore screen is over. Volume and menu music
                 // are restored here because the highscore fade turned the volume down.
@@ -1522,7 +1521,7 @@ namespace WindowsPhoneGame2
 
                 spriteBatch.Draw(logo, new Vector2(640 - logo.Width / 2, 200), GammaColor.gammaColor);
                 // Press Start blinks with a 120-frame period: shown for 60, hidden for 60.
-                if (gnullup % (120 * 1) < (120 / 2))
+                if (titleFrames % (120 * 1) < (120 / 2))
                     spriteBatch.Draw(pressstart, new Vector2(640 - pressstart.Width / 2, 450), GammaColor.gammaColor);
 
 
