@@ -329,10 +329,10 @@ namespace WindowsPhoneGame2
 
         public void drawGUI(SpriteBatch sb)
         {
-            int digiSpeedOfsY = 23;
-            int digiSpeedOfsX = -40;
+            int timeOfsX = 23;
+            int scoreOfsX = -40;
 
-            int digiShadowOfs = 25;
+            int speedOfsX = 25;
 
             mirrortalk.drawOver(sb);
 
@@ -411,7 +411,7 @@ namespace WindowsPhoneGame2
             {
                 for (; digiSpeedOutput > 0; digiSpeedOutput /= 10)
                 {
-                    int newposx = 956 - (counter2-stUt.Length) * 30 + digiShadowOfs;
+                    int newposx = 956 - (counter2-stUt.Length) * 30 + speedOfsX;
                     int newPosY = 610-13;
                     // Green shadow first, then red digit offset 3 px up and left on top.
                     sb.Draw(digiFont[digiSpeedOutput % 10], new Vector2(newposx, newPosY), new Color(60, GammaColor.gammaMultiply*3/4, 10));
@@ -422,13 +422,13 @@ namespace WindowsPhoneGame2
             }
             else
             {
-                int newposx = 1001-15 + digiShadowOfs;
+                int newposx = 1001-15 + speedOfsX;
                 int newPosY = 610-13;
                 sb.Draw(digiFont[0], new Vector2(newposx, newPosY), new Color(60, GammaColor.gammaMultiply * 3 / 4, 10) );
                 sb.Draw(digiFont[0], new Vector2(newposx-3, newPosY-3), new Color(GammaColor.gammaMultiply, 0, 0));
             }
 
-            sb.Draw(guiScore, new Vector2(150 + digiSpeedOfsX, 60), GammaColor.gammaColor);
+            sb.Draw(guiScore, new Vector2(150 + scoreOfsX, 60), GammaColor.gammaColor);
             int scoreOut  = realScore;
             stUt = scoreOut.ToString();
             counter2 = 0;
@@ -436,7 +436,7 @@ namespace WindowsPhoneGame2
             {
                 for (; scoreOut > 0; scoreOut /= 10)
                 {                    
-                    int newposx = 250 - (counter2 - stUt.Length) * 23 + digiSpeedOfsX;
+                    int newposx = 250 - (counter2 - stUt.Length) * 23 + scoreOfsX;
                     int newPosY = 75;
                     sb.Draw(scoreFont[scoreOut % 10], new Vector2(newposx, newPosY), GammaColor.gammaColor);
                     counter2++;
@@ -444,12 +444,12 @@ namespace WindowsPhoneGame2
             }
             else
             {
-                int newposx = 273 + digiSpeedOfsX;
+                int newposx = 273 + scoreOfsX;
                 int newPosY = 75;
                 sb.Draw(scoreFont[0], new Vector2(newposx, newPosY), GammaColor.gammaColor);
             }
 
-            sb.Draw(guiTime, new Vector2(900 + digiSpeedOfsY, 60), GammaColor.gammaColor);
+            sb.Draw(guiTime, new Vector2(900 + timeOfsX, 60), GammaColor.gammaColor);
             int timeOut = playTime;
             stUt = timeOut.ToString();
             counter2 = 0;
@@ -457,7 +457,7 @@ namespace WindowsPhoneGame2
             {
                 for (; timeOut > 0; timeOut /= 10)
                 {
-                    int newposx = 990 - (counter2 - stUt.Length) * 40 + digiSpeedOfsY;
+                    int newposx = 990 - (counter2 - stUt.Length) * 40 + timeOfsX;
                     int newPosY = 60;
                     sb.Draw(timeFont[timeOut % 10], new Vector2(newposx, newPosY), GammaColor.gammaColor);
                     counter2++;
@@ -465,20 +465,20 @@ namespace WindowsPhoneGame2
             }
             else
             {
-                int newposx = 1030 + digiSpeedOfsY;
+                int newposx = 1030 + timeOfsX;
                 int newPosY = 60;
                 sb.Draw(timeFont[0], new Vector2(newposx, newPosY), GammaColor.gammaColor);
             }
 
             if (!manualAutomatic)
             {
-                sb.Draw(manus, new Vector2(1123 - (manus.Width) + digiShadowOfs, 548), GammaColor.gammaColor);
+                sb.Draw(manus, new Vector2(1123 - (manus.Width) + speedOfsX, 548), GammaColor.gammaColor);
             }
             else
             {
-                sb.Draw(autos, new Vector2(1123 - (autos.Width) + digiShadowOfs, 548), GammaColor.gammaColor);
+                sb.Draw(autos, new Vector2(1123 - (autos.Width) + speedOfsX, 548), GammaColor.gammaColor);
             }
-            sb.Draw(emptyspeed, new Vector2(940 + digiShadowOfs, 610 - 24), GammaColor.gammaColor);
+            sb.Draw(emptyspeed, new Vector2(940 + speedOfsX, 610 - 24), GammaColor.gammaColor);
             int tachoOut = 0;
             if (gear == false) 
             {
@@ -493,15 +493,15 @@ namespace WindowsPhoneGame2
             // During the start sequence the gauge follows startBloedsinn out of 60 instead of real
             // speed.
             if (startBloedsinn > 0) { tachoOut = (int)Math.Floor(startBloedsinn / 60.0 * 126); }
-            sb.Draw(fullspeed, new Vector2(940 + digiShadowOfs, 610 - 24), new Rectangle(0, 0, tachoOut, 128), GammaColor.gammaColor);
+            sb.Draw(fullspeed, new Vector2(940 + speedOfsX, 610 - 24), new Rectangle(0, 0, tachoOut, 128), GammaColor.gammaColor);
             
             if (gear == false) 
             {
-                sb.Draw(lowc, new Vector2(1040 + digiShadowOfs, 610 - 51), GammaColor.gammaColor);
+                sb.Draw(lowc, new Vector2(1040 + speedOfsX, 610 - 51), GammaColor.gammaColor);
             }
             else
             {
-                sb.Draw(highc, new Vector2(1040 + digiShadowOfs, 610 - 51), GammaColor.gammaColor);
+                sb.Draw(highc, new Vector2(1040 + speedOfsX, 610 - 51), GammaColor.gammaColor);
             }
 
             
