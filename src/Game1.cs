@@ -1108,7 +1108,7 @@ namespace WindowsPhoneGame2
                 }
 
 
-                Highscorescreen.updateHintergund(aPressed);
+                Highscorescreen.updateScreen(aPressed);
 
                 // At counter 100 in state 4 the highscore screen is over. Volume and menu music
                 // are restored here because the highscore fade turned the volume down.
@@ -1482,7 +1482,7 @@ namespace WindowsPhoneGame2
             if (gameState == 2)
             {
                 spriteBatch.Begin();
-                Highscorescreen.drawHintergund(spriteBatch);
+                Highscorescreen.drawScreen(spriteBatch);
                 spriteBatch.End();
             }
                     

@@ -6,7 +6,7 @@ namespace WindowsPhoneGame2
         {
         }
 
-        public static string fileName_options = "ODC_Highscores";
+        public static string fileName_highscores = "ODC_Highscores";
         public static string containerName = "ODC_Save";
 
         /// <summary>

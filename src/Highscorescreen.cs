@@ -75,7 +75,7 @@ namespace WindowsPhoneGame2
                 // already returned and changed state.
                 saveDevice.SaveAsync(
                 Global.containerName,
-                    Global.fileName_options,
+                    Global.fileName_highscores,
                     stream =>
                     {
                         using (StreamWriter writer = new StreamWriter(stream))
@@ -105,11 +105,11 @@ namespace WindowsPhoneGame2
         /// </summary>
         public static void loadAll()
         {
-            if (saveDevice.FileExists(Global.containerName, Global.fileName_options))
+            if (saveDevice.FileExists(Global.containerName, Global.fileName_highscores))
             {
                 saveDevice.Load(
                 Global.containerName,
-                 Global.fileName_options,
+                 Global.fileName_highscores,
                  stream =>
             {
                 using (StreamReader reader = new StreamReader(stream))
@@ -314,7 +314,7 @@ namespace WindowsPhoneGame2
 
 
 
-        public static void drawHintergund(SpriteBatch sb)
+        public static void drawScreen(SpriteBatch sb)
         {
             sb.Draw(hintergrund, new Vector2(0,0), GammaColor.gammaColor);
 
@@ -473,7 +473,7 @@ namespace WindowsPhoneGame2
                 Blending.fadeOut(sb, counter/100f);
             }
         }
-        public static void updateHintergund(bool buttonPush)
+        public static void updateScreen(bool buttonPush)
         {
             // Stops any rumble left over from the race on every frame of this screen.
             GamePad.SetVibration(LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One), 0f, 0f);

@@ -607,7 +607,7 @@ namespace WindowsPhoneGame2
                 int overlay = 315;
                 sb.Draw(pauseback, new Vector2(173+overlay, 200), GammaColor.gammaColor);
 
-                sb.Draw(pauseselect, new Vector2(211+overlay, 285 + puseSelectY), GammaColor.gammaColor);
+                sb.Draw(pauseselect, new Vector2(211+overlay, 285 + pauseSelectY), GammaColor.gammaColor);
                 sb.Draw(pausefont, new Vector2(269+overlay, 240), GammaColor.gammaColor);
             }
         }

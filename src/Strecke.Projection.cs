@@ -60,7 +60,7 @@ namespace WindowsPhoneGame2
 
             pauseMode = false;
             pauseSelect = 0;
-            puseSelectY = 0.0f;
+            pauseSelectY = 0.0f;
 
             startBloedsinn = 0;
             startSoundFade = 100;
@@ -248,7 +248,7 @@ namespace WindowsPhoneGame2
                     kurvex = -10;
                 }
             }
-            if (MyCornderDriftMode) {
+            if (MyCornerDriftMode) {
                 kurve = 3;
                 if(realsteer >0){
                     kurverechts = true;

@@ -473,7 +473,7 @@ namespace WindowsPhoneGame2
 
 
 
-            MyCornderDriftMode = false;
+            MyCornerDriftMode = false;
             // In sharp bends above 80% of second-gear top speed, steering into the bend by more
             // than 50 starts a drift. A drift damps lateral movement to 30%, or to 10% in very
             // sharp bends, with no lateral movement between 0.7 and 1.2.
@@ -515,7 +515,7 @@ namespace WindowsPhoneGame2
                             MyXpos = MyXpos + ((MyCarRotSpeed - addSteerRest) * 0.1f);
                         }
                     }
-                    MyCornderDriftMode = calcDrift;
+                    MyCornerDriftMode = calcDrift;
                 }
                 else
                 {
@@ -529,7 +529,7 @@ namespace WindowsPhoneGame2
 
             // The drift sound fades in and out 20 steps per frame, capped at 80%, and is silenced
             // below 10% of top speed.
-            if (MyCornderDriftMode)
+            if (MyCornerDriftMode)
             {
                 if (driftSoundGo < 80)
                 {
@@ -990,7 +990,7 @@ namespace WindowsPhoneGame2
 
                 if (oldPauseSelect != pauseSelect) updownsound.Play();
 
-                puseSelectY = puseSelectY * 0.8f + (pauseSelect * 40f) * 0.2f;
+                pauseSelectY = pauseSelectY * 0.8f + (pauseSelect * 40f) * 0.2f;
                 
                 if (start && pauseSelect == 0)
                 {

@@ -125,7 +125,7 @@ namespace WindowsPhoneGame2.Tests
             GameRun.Set(run.Strecke, "gear", true);
             VirtualPad.VirtualGamePad.Set("RT", 1);
             VirtualPad.VirtualGamePad.Set("LX", 1);
-            yield return When(() => run.Race<bool>("MyCornderDriftMode"));
+            yield return When(() => run.Race<bool>("MyCornerDriftMode"));
             yield return 2;
             Assert.NotEmpty(GameRun.Get<List<Particles.TParticles>>(run.Race<Particles>("particles"), "parts"));
         }
