@@ -15,10 +15,10 @@ namespace WindowsPhoneGame2
         {
             float MyPosition2 = MyPosition;
 
-            int[] stripeCounter = new int[halfheight+1];
-            int[,] lt = new int[halfheight+50, 50];
+            int[] carsOnRow = new int[halfheight+1];
+            int[,] rowCars = new int[halfheight+50, 50];
             // Counts must start at zero each frame because the buckets are rebuilt from scratch.
-            for (int i = 0; i < halfheight + 1; i++) { stripeCounter[i] = 0; }
+            for (int i = 0; i < halfheight + 1; i++) { carsOnRow[i] = 0; }
             for (int i = 0; i < 50; i++) 
             {
                 // Projected screen row of each traffic car, from depth y: w = 5*halfheight/y, the
@@ -30,9 +30,9 @@ namespace WindowsPhoneGame2
                 {
                     // Bucket cars by row so they can be drawn interleaved with the road rows. Slot
                     // 0 of each row is never used; entries start at index 1. The second dimension
-                    // of lt is 50, so with all 50 cars on one row the last index would be 50.
-                    stripeCounter[w]++; 
-                    lt[w, stripeCounter[w]] = i;
+                    // of rowCars is 50, so with all 50 cars on one row the last index would be 50.
+                    carsOnRow[w]++; 
+                    rowCars[w, carsOnRow[w]] = i;
                 }
             }
  
@@ -41,22 +41,22 @@ namespace WindowsPhoneGame2
 
             TXYZ[] cp = new TXYZ[halfheight];
 
-            float nuR;
+            float rowDepth;
             for (int i = 1; i < halfheight; i++)
             {
                 // Depth of screen row i below the horizon: 5/(i/halfheight). Row halfheight sits
                 // at depth 5, and halving the row index doubles the depth. Row 0 would be
                 // infinite, so the loop starts at 1.
-                nuR = (5f / ((float)i / halfheight));
-                cp[i] = getCurve(MyPosition2, nuR + MyPosition2, winkel1, winkel2);
+                rowDepth = (5f / ((float)i / halfheight));
+                cp[i] = getCurve(MyPosition2, rowDepth + MyPosition2, winkel1, winkel2);
             }
 
             // Rows are walked from the horizon toward the viewer (far to near), so nearer stripes,
             // signs and cars overdraw farther ones.
             for (int j = 2; j < halfheight - 1; j++) 
             {
-                float wr = (5f / ((float)j / halfheight));
-                float lwr = (5f / (((float)j + 1) / halfheight));
+                float farDepth = (5f / ((float)j / halfheight));
+                float nearDepth = (5f / (((float)j + 1) / halfheight));
 
                 TXYZ p1 = cp[j];
                 TXYZ p2 = cp[j+1];
@@ -64,49 +64,50 @@ namespace WindowsPhoneGame2
                 // Actual screen rows covered by this depth slice after curve height (z) and camera
                 // lift. On hills one slice may span several rows or none, so rows in between are
                 // filled by interpolating depth below.
-                int rrrx = (int)((p2.z + camUp) * multiplier / lwr);
-                int ddd2 = (int)((p1.z + camUp) * multiplier / wr);
+                int nearRow = (int)((p2.z + camUp) * multiplier / nearDepth);
+                int farRow = (int)((p1.z + camUp) * multiplier / farDepth);
 
-                int diff = rrrx - ddd2;
+                int diff = nearRow - farRow;
 
-                for (int n = ddd2; n <= rrrx; n++) 
+                for (int n = farRow; n <= nearRow; n++) 
                 {
-                    float wr2;
+                    float lineDepth;
                     // When both ends of the slice project to the same row, diff is zero; the slice
                     // midpoint is used instead to avoid dividing by zero.
                     if (diff != 0)
                     {
-                        wr2 = 5f / ((j + (float)(n - ddd2) / diff) / halfheight);
+                        lineDepth = 5f / ((j + (float)(n - farRow) / diff) / halfheight);
                     }
                     else
                     {
-                        wr2 = (5f / ((j + 0.5f) / halfheight));
+                        lineDepth = (5f / ((j + 0.5f) / halfheight));
                     }
                     // Each street segment is 100 depth units long; this selects the stripeField
                     // entry for the segment under this row.
-                    int street = (int)((wr2 + MyPosition2) / 100);
+                    int street = (int)((lineDepth + MyPosition2) / 100);
                     
-                    TXYZ cp_neu = getCurve(MyPosition2, wr2 + MyPosition2, winkel1, winkel2);
+                    TXYZ cp_neu = getCurve(MyPosition2, lineDepth + MyPosition2, winkel1, winkel2);
 
                     // Stripe detail level grows with distance in 50-unit steps and is capped at 3.
-                    int aktsrip = (int)(wr2 / 50);
-                    if (aktsrip > 3) { aktsrip = 3; }
+                    int stripeDetail = (int)(lineDepth / 50);
+                    if (stripeDetail > 3) { stripeDetail = 3; }
 
                     // Width and x offset scale by multiplier/depth for perspective. The stripe
                     // pattern repeats every 16 units in 4 phases of 4 units each, so (pos % 16)/4
                     // picks phase 0..3.
-                    stripe(sb, halfheight + n, (int)(cp_neu.w * (multiplier / wr2)), (int)(cp_neu.x * multiplier / wr2), 1,
-                        stripeField[street].s[((int)((MyPosition2 + wr2) % 16) / 4)], aktsrip);
+                    stripe(sb, halfheight + n, (int)(cp_neu.w * (multiplier / lineDepth)), (int)(cp_neu.x * multiplier / lineDepth), 1,
+                        stripeField[street].s[((int)((MyPosition2 + lineDepth) % 16) / 4)], stripeDetail);
                     
                 }
 
-                // Roadside object slots are 100/16 = 6.25 units apart. poss8..poss9 are the slot
-                // indices falling inside this slice, e.g. depth 100 to 125 gives slots 16 to 19.
-                int poss8 = (int)(lwr / 100 * 16f);
-                int poss9 = (int)(wr / 100 * 16f);
+                // Roadside object slots are 100/16 = 6.25 units apart. nearSlot..farSlot are the
+                // slot indices falling inside this slice, e.g. depth 100 to 125 gives slots 16 to
+                // 19.
+                int nearSlot = (int)(nearDepth / 100 * 16f);
+                int farSlot = (int)(farDepth / 100 * 16f);
 
                 // Slots are visited from far to near so closer signs are drawn over farther ones.
-                for (int l = poss9 - 1; l >= poss8; l--) 
+                for (int l = farSlot - 1; l >= nearSlot; l--) 
                 {
                     // Slot index within the 16-slot segment, shifted by the player's position
                     // (0.16 = 16/100) so objects stay fixed to the road as it scrolls.
@@ -118,129 +119,129 @@ namespace WindowsPhoneGame2
                     if (sideDescs[stripeDesc[strIndex]].e1[sidepos] > 0 || sideDescs[stripeDesc[strIndex]].e2[sidepos] > 0 ||
                         sideDescs[stripeDesc[strIndex]].e3[sidepos] > 0 || sideDescs[stripeDesc[strIndex]].e4[sidepos] > 0)
                     {
-                        int wr1 = 0;
-                        int ddd1 = 0;
-                        int asxx = 0;
-                        float asss = 0;
+                        int sprite = 0;
+                        int spriteH = 0;
+                        int spriteW = 0;
+                        float sideX = 0;
 
                         // Exact depth of the slot. The +2 and the subtraction of the position
                         // remainder keep it aligned with the scrolling grid.
-                        float wr3 = ((float)l + 2) * (100f / 16f) - MyPosition2 % (100f / 16f);
-                        TXYZ cp_neu = getCurve(MyPosition2, wr3 + MyPosition2, winkel1, winkel2);
+                        float slotDepth = ((float)l + 2) * (100f / 16f) - MyPosition2 % (100f / 16f);
+                        TXYZ cp_neu = getCurve(MyPosition2, slotDepth + MyPosition2, winkel1, winkel2);
 
-                        wr1 = sideDescs[stripeDesc[strIndex]].e1[sidepos];
-                        if (wr1 > 0)
+                        sprite = sideDescs[stripeDesc[strIndex]].e1[sidepos];
+                        if (sprite > 0)
                         {
                             // Sprite height in pixels is scaleFac*multiplier/depth; width keeps
                             // the source aspect ratio.
-                            ddd1 = (int)(zoomSprites[wr1].scaleFac * multiplier / wr3);
-                            asxx = ddd1 * zoomSprites[wr1].sourceW / zoomSprites[wr1].sourceH;
-                            asss = sideDescs[stripeDesc[strIndex]].s1[sidepos];
+                            spriteH = (int)(zoomSprites[sprite].scaleFac * multiplier / slotDepth);
+                            spriteW = spriteH * zoomSprites[sprite].sourceW / zoomSprites[sprite].sourceH;
+                            sideX = sideDescs[stripeDesc[strIndex]].s1[sidepos];
                             // Lateral offsets are pushed outward by half of sizeDesc for this
                             // segment, so objects clear a wider or narrower road. An offset of
                             // exactly 0 stays centered.
                             if (strIndex > 0) 
                             {
-                                if (asss > 0) { asss += sizeDesc[strIndex] / 2; }
-                                if (asss < 0) { asss -= sizeDesc[strIndex] / 2; }
+                                if (sideX > 0) { sideX += sizeDesc[strIndex] / 2; }
+                                if (sideX < 0) { sideX -= sizeDesc[strIndex] / 2; }
                             }
                             // Mirrored sprites use a negative source width starting at the right
                             // edge, which makes SpriteBatch flip them horizontally.
-                            if (zoomSprites[wr1].mirror == false)
+                            if (zoomSprites[sprite].mirror == false)
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - (asxx / 2),
-                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
-                                            asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX, zoomSprites[wr1].sourceY, zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceH), GammaColor.gammaColor);
+                                    new Rectangle((int)((cp_neu.x + sideX) * multiplier / slotDepth) + halfwidth - (spriteW / 2),
+                                        (int)((cp_neu.z + camUp) * multiplier / slotDepth) + halfheight - (int)(spriteH * zoomSprites[sprite].upFac),
+                                            spriteW, spriteH), new Rectangle(zoomSprites[sprite].sourceX, zoomSprites[sprite].sourceY, zoomSprites[sprite].sourceW, zoomSprites[sprite].sourceH), GammaColor.gammaColor);
                             }
                             else
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - (asxx / 2),
-                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
-                                            asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX + zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceY, -zoomSprites[wr1].sourceW,
-                                                zoomSprites[wr1].sourceH), GammaColor.gammaColor);
+                                    new Rectangle((int)((cp_neu.x + sideX) * multiplier / slotDepth) + halfwidth - (spriteW / 2),
+                                        (int)((cp_neu.z + camUp) * multiplier / slotDepth) + halfheight - (int)(spriteH * zoomSprites[sprite].upFac),
+                                            spriteW, spriteH), new Rectangle(zoomSprites[sprite].sourceX + zoomSprites[sprite].sourceW, zoomSprites[sprite].sourceY, -zoomSprites[sprite].sourceW,
+                                                zoomSprites[sprite].sourceH), GammaColor.gammaColor);
                             }
                         }
-                        wr1 = sideDescs[stripeDesc[strIndex]].e2[sidepos];
-                        if (wr1 > 0)
+                        sprite = sideDescs[stripeDesc[strIndex]].e2[sidepos];
+                        if (sprite > 0)
                         {
-                            ddd1 = (int)(zoomSprites[wr1].scaleFac * multiplier / wr3);
-                            asxx = ddd1 * zoomSprites[wr1].sourceW / zoomSprites[wr1].sourceH;
-                            asss = sideDescs[stripeDesc[strIndex]].s2[sidepos];
+                            spriteH = (int)(zoomSprites[sprite].scaleFac * multiplier / slotDepth);
+                            spriteW = spriteH * zoomSprites[sprite].sourceW / zoomSprites[sprite].sourceH;
+                            sideX = sideDescs[stripeDesc[strIndex]].s2[sidepos];
                             if (strIndex > 0)
                             {
-                                if (asss > 0) { asss += sizeDesc[strIndex] / 2; }
-                                if (asss < 0) { asss -= sizeDesc[strIndex] / 2; }
+                                if (sideX > 0) { sideX += sizeDesc[strIndex] / 2; }
+                                if (sideX < 0) { sideX -= sizeDesc[strIndex] / 2; }
                             }
-                            if (zoomSprites[wr1].mirror == false)
+                            if (zoomSprites[sprite].mirror == false)
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - asxx / 2,
-                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
-                                            asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX, zoomSprites[wr1].sourceY, zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceH), GammaColor.gammaColor);
+                                    new Rectangle((int)((cp_neu.x + sideX) * multiplier / slotDepth) + halfwidth - spriteW / 2,
+                                        (int)((cp_neu.z + camUp) * multiplier / slotDepth) + halfheight - (int)(spriteH * zoomSprites[sprite].upFac),
+                                            spriteW, spriteH), new Rectangle(zoomSprites[sprite].sourceX, zoomSprites[sprite].sourceY, zoomSprites[sprite].sourceW, zoomSprites[sprite].sourceH), GammaColor.gammaColor);
                             }
                             else
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - asxx / 2,
-                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
-                                            asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX + zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceY, -zoomSprites[wr1].sourceW,
-                                                zoomSprites[wr1].sourceH), GammaColor.gammaColor);
+                                    new Rectangle((int)((cp_neu.x + sideX) * multiplier / slotDepth) + halfwidth - spriteW / 2,
+                                        (int)((cp_neu.z + camUp) * multiplier / slotDepth) + halfheight - (int)(spriteH * zoomSprites[sprite].upFac),
+                                            spriteW, spriteH), new Rectangle(zoomSprites[sprite].sourceX + zoomSprites[sprite].sourceW, zoomSprites[sprite].sourceY, -zoomSprites[sprite].sourceW,
+                                                zoomSprites[sprite].sourceH), GammaColor.gammaColor);
                             }
                         }
-                        wr1 = sideDescs[stripeDesc[strIndex]].e3[sidepos];
-                        if (wr1 > 0)
+                        sprite = sideDescs[stripeDesc[strIndex]].e3[sidepos];
+                        if (sprite > 0)
                         {
-                            ddd1 = (int)(zoomSprites[wr1].scaleFac * multiplier / wr3);
-                            asxx = ddd1 * zoomSprites[wr1].sourceW / zoomSprites[wr1].sourceH;
-                            asss = sideDescs[stripeDesc[strIndex]].s3[sidepos];
+                            spriteH = (int)(zoomSprites[sprite].scaleFac * multiplier / slotDepth);
+                            spriteW = spriteH * zoomSprites[sprite].sourceW / zoomSprites[sprite].sourceH;
+                            sideX = sideDescs[stripeDesc[strIndex]].s3[sidepos];
                             if (strIndex > 0)
                             {
-                                if (asss > 0) { asss += sizeDesc[strIndex] / 2; }
-                                if (asss < 0) { asss -= sizeDesc[strIndex] / 2; }
+                                if (sideX > 0) { sideX += sizeDesc[strIndex] / 2; }
+                                if (sideX < 0) { sideX -= sizeDesc[strIndex] / 2; }
                             }
-                            if (zoomSprites[wr1].mirror == false)
+                            if (zoomSprites[sprite].mirror == false)
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - asxx / 2,
-                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
-                                            asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX, zoomSprites[wr1].sourceY, zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceH), GammaColor.gammaColor);
+                                    new Rectangle((int)((cp_neu.x + sideX) * multiplier / slotDepth) + halfwidth - spriteW / 2,
+                                        (int)((cp_neu.z + camUp) * multiplier / slotDepth) + halfheight - (int)(spriteH * zoomSprites[sprite].upFac),
+                                            spriteW, spriteH), new Rectangle(zoomSprites[sprite].sourceX, zoomSprites[sprite].sourceY, zoomSprites[sprite].sourceW, zoomSprites[sprite].sourceH), GammaColor.gammaColor);
                             }
                             else
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - asxx / 2,
-                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
-                                            asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX + zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceY, -zoomSprites[wr1].sourceW,
-                                                zoomSprites[wr1].sourceH), GammaColor.gammaColor);
+                                    new Rectangle((int)((cp_neu.x + sideX) * multiplier / slotDepth) + halfwidth - spriteW / 2,
+                                        (int)((cp_neu.z + camUp) * multiplier / slotDepth) + halfheight - (int)(spriteH * zoomSprites[sprite].upFac),
+                                            spriteW, spriteH), new Rectangle(zoomSprites[sprite].sourceX + zoomSprites[sprite].sourceW, zoomSprites[sprite].sourceY, -zoomSprites[sprite].sourceW,
+                                                zoomSprites[sprite].sourceH), GammaColor.gammaColor);
                             }
                         }
-                        wr1 = sideDescs[stripeDesc[strIndex]].e4[sidepos];
-                        if (wr1 > 0)
+                        sprite = sideDescs[stripeDesc[strIndex]].e4[sidepos];
+                        if (sprite > 0)
                         {
-                            ddd1 = (int)(zoomSprites[wr1].scaleFac * multiplier / wr3);
-                            asxx = ddd1 * zoomSprites[wr1].sourceW / zoomSprites[wr1].sourceH;
-                            asss = sideDescs[stripeDesc[strIndex]].s4[sidepos];
+                            spriteH = (int)(zoomSprites[sprite].scaleFac * multiplier / slotDepth);
+                            spriteW = spriteH * zoomSprites[sprite].sourceW / zoomSprites[sprite].sourceH;
+                            sideX = sideDescs[stripeDesc[strIndex]].s4[sidepos];
                             if (strIndex > 0)
                             {
-                                if (asss > 0) { asss += sizeDesc[strIndex] / 2; }
-                                if (asss < 0) { asss -= sizeDesc[strIndex] / 2; }
+                                if (sideX > 0) { sideX += sizeDesc[strIndex] / 2; }
+                                if (sideX < 0) { sideX -= sizeDesc[strIndex] / 2; }
                             }
-                            if (zoomSprites[wr1].mirror == false)
+                            if (zoomSprites[sprite].mirror == false)
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - asxx / 2,
-                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
-                                            asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX, zoomSprites[wr1].sourceY, zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceH), GammaColor.gammaColor);
+                                    new Rectangle((int)((cp_neu.x + sideX) * multiplier / slotDepth) + halfwidth - spriteW / 2,
+                                        (int)((cp_neu.z + camUp) * multiplier / slotDepth) + halfheight - (int)(spriteH * zoomSprites[sprite].upFac),
+                                            spriteW, spriteH), new Rectangle(zoomSprites[sprite].sourceX, zoomSprites[sprite].sourceY, zoomSprites[sprite].sourceW, zoomSprites[sprite].sourceH), GammaColor.gammaColor);
                             }
                             else
                             {
                                 sb.Draw(schilder,
-                                    new Rectangle((int)((cp_neu.x + asss) * multiplier / wr3) + halfwidth - asxx / 2,
-                                        (int)((cp_neu.z + camUp) * multiplier / wr3) + halfheight - (int)(ddd1 * zoomSprites[wr1].upFac),
-                                            asxx, ddd1), new Rectangle(zoomSprites[wr1].sourceX + zoomSprites[wr1].sourceW, zoomSprites[wr1].sourceY, -zoomSprites[wr1].sourceW,
-                                                zoomSprites[wr1].sourceH), GammaColor.gammaColor);
+                                    new Rectangle((int)((cp_neu.x + sideX) * multiplier / slotDepth) + halfwidth - spriteW / 2,
+                                        (int)((cp_neu.z + camUp) * multiplier / slotDepth) + halfheight - (int)(spriteH * zoomSprites[sprite].upFac),
+                                            spriteW, spriteH), new Rectangle(zoomSprites[sprite].sourceX + zoomSprites[sprite].sourceW, zoomSprites[sprite].sourceY, -zoomSprites[sprite].sourceW,
+                                                zoomSprites[sprite].sourceH), GammaColor.gammaColor);
                             }
                         }
                     }                 
@@ -248,73 +249,73 @@ namespace WindowsPhoneGame2
 
                 // Cars are drawn two rows behind the current road row. This places them after the
                 // road rows that lie in front of them, giving simple depth sorting.
-                int zr = j - 2;
-                if (zr >= 0) 
+                int carRow = j - 2;
+                if (carRow >= 0) 
                 {
-                    for (int k = 1; k <= stripeCounter[zr]; k++) 
+                    for (int k = 1; k <= carsOnRow[carRow]; k++) 
                     {
-                        TXYZ cpos1 = getCurve(MyPosition2, cars[lt[zr, k]].position.y + MyPosition2, winkel1, winkel2);
-                        TXYZ cpos2 = getCurve(MyPosition2, cars[lt[zr, k]].position.y + MyPosition2 + 10, winkel1, winkel2);
+                        TXYZ cpos1 = getCurve(MyPosition2, cars[rowCars[carRow, k]].position.y + MyPosition2, winkel1, winkel2);
+                        TXYZ cpos2 = getCurve(MyPosition2, cars[rowCars[carRow, k]].position.y + MyPosition2 + 10, winkel1, winkel2);
 
                         // Car lateral position x ranges from -1 to 1 across the half road width w.
-                        float screenX = (cpos1.x + cars[lt[zr, k]].position.x * cpos1.w * 0.5f) * multiplier / cars[lt[zr, k]].position.y + halfwidth;
+                        float screenX = (cpos1.x + cars[rowCars[carRow, k]].position.x * cpos1.w * 0.5f) * multiplier / cars[rowCars[carRow, k]].position.y + halfwidth;
 
                         bool left = false;
 
                         // Each car type has three sprite variants: straight, slight angle and
                         // strong angle, at typ*3 + 0..2.
-                        int lastSprite = cars[lt[zr, k]].typ * 3;
+                        int lastSprite = cars[rowCars[carRow, k]].typ * 3;
 
                         // The view angle is chosen from the screen column in fifths of the width,
                         // plus the curve direction (x drift over 10 units ahead), then clamped to
                         // -2..2.
-                        int inumx = 0;
-                        if (screenX >= halfwidth * 2 * 4 / 5) { inumx = 2; }
-                        if (screenX >= halfwidth * 2 * 3 / 5 && screenX < halfwidth * 2 * 4 / 5) { inumx = 1; }
-                        if (screenX <= halfwidth * 2 / 5) { inumx = -2; }
-                        if (screenX > halfwidth * 2 / 5 && screenX < halfwidth * 2 * 2 / 5) { inumx = -1; }
-                        inumx += (int)(cpos1.x - cpos2.x);
-                        if (inumx < -2) { inumx = -2; }
-                        if (inumx > 2) { inumx = 2; }
+                        int view = 0;
+                        if (screenX >= halfwidth * 2 * 4 / 5) { view = 2; }
+                        if (screenX >= halfwidth * 2 * 3 / 5 && screenX < halfwidth * 2 * 4 / 5) { view = 1; }
+                        if (screenX <= halfwidth * 2 / 5) { view = -2; }
+                        if (screenX > halfwidth * 2 / 5 && screenX < halfwidth * 2 * 2 / 5) { view = -1; }
+                        view += (int)(cpos1.x - cpos2.x);
+                        if (view < -2) { view = -2; }
+                        if (view > 2) { view = 2; }
 
                         // Positive angles reuse the same sprites mirrored, so only one side needs
                         // artwork.
-                        if (inumx == 2)
+                        if (view == 2)
                         {
                             lastSprite += 2;
                             left = true;
                         }
-                        if (inumx == 1)
+                        if (view == 1)
                         {
                             lastSprite++;
                             left = true;
                         }
-                        if (inumx == -1)
+                        if (view == -1)
                         {
                             lastSprite++;
                         }
-                        if (inumx == -2)
+                        if (view == -2)
                         {
                             lastSprite += 2;
                         }
 
-                        int dddf = (int)(carTyps[lastSprite].scaleFac * multiplier / cars[lt[zr, k]].position.y);
-                        int asxxf = dddf * carTyps[lastSprite].sourceW / carTyps[lastSprite].sourceH;
+                        int carH = (int)(carTyps[lastSprite].scaleFac * multiplier / cars[rowCars[carRow, k]].position.y);
+                        int carW = carH * carTyps[lastSprite].sourceW / carTyps[lastSprite].sourceH;
 
                         if (!left)
                         {
                             sb.Draw(schilder,
-                                new Rectangle((int)((cpos1.x + cars[lt[zr, k]].position.x * cpos1.w * 0.5f) * multiplier / cars[lt[zr, k]].position.y) + halfwidth - asxxf / 2,
-                                    (int)((cpos1.z + camUp) * multiplier / cars[lt[zr, k]].position.y) + halfheight - (int)(dddf * carTyps[lastSprite].upFac),
-                                        asxxf, dddf), new Rectangle(carTyps[lastSprite].sourceX + cars[lt[zr, k]].addSX, carTyps[lastSprite].sourceY + cars[lt[zr, k]].addSY,
+                                new Rectangle((int)((cpos1.x + cars[rowCars[carRow, k]].position.x * cpos1.w * 0.5f) * multiplier / cars[rowCars[carRow, k]].position.y) + halfwidth - carW / 2,
+                                    (int)((cpos1.z + camUp) * multiplier / cars[rowCars[carRow, k]].position.y) + halfheight - (int)(carH * carTyps[lastSprite].upFac),
+                                        carW, carH), new Rectangle(carTyps[lastSprite].sourceX + cars[rowCars[carRow, k]].addSX, carTyps[lastSprite].sourceY + cars[rowCars[carRow, k]].addSY,
                                             carTyps[lastSprite].sourceW, carTyps[lastSprite].sourceH), GammaColor.gammaColor);
                         }
                         if (left)
                         {
                             sb.Draw(schilder,
-                                new Rectangle((int)((cpos1.x + cars[lt[zr, k]].position.x * cpos1.w * 0.5f) * multiplier / cars[lt[zr, k]].position.y) + halfwidth - asxxf / 2,
-                                    (int)((cpos1.z + camUp) * multiplier / cars[lt[zr, k]].position.y) + halfheight - (int)(dddf * carTyps[lastSprite].upFac),
-                                        asxxf, dddf), new Rectangle(carTyps[lastSprite].sourceX + carTyps[lastSprite].sourceW + cars[lt[zr, k]].addSX, carTyps[lastSprite].sourceY + cars[lt[zr, k]].addSY,
+                                new Rectangle((int)((cpos1.x + cars[rowCars[carRow, k]].position.x * cpos1.w * 0.5f) * multiplier / cars[rowCars[carRow, k]].position.y) + halfwidth - carW / 2,
+                                    (int)((cpos1.z + camUp) * multiplier / cars[rowCars[carRow, k]].position.y) + halfheight - (int)(carH * carTyps[lastSprite].upFac),
+                                        carW, carH), new Rectangle(carTyps[lastSprite].sourceX + carTyps[lastSprite].sourceW + cars[rowCars[carRow, k]].addSX, carTyps[lastSprite].sourceY + cars[rowCars[carRow, k]].addSY,
                                             -carTyps[lastSprite].sourceW, carTyps[lastSprite].sourceH), GammaColor.gammaColor);
                         }
 
