@@ -166,8 +166,8 @@ namespace WindowsPhoneGame2
         public void drawCar(SpriteBatch sb, float winkel1, float winkel2)
         {
             int diffy = 0;
-            int xx = 0;
-            if (justBrake) xx = 700;
+            int brakeX = 0;
+            if (justBrake) brakeX = 700;
 
             if (carTyp >= 1)
                 if (MySpeed < (confMaxSpeed1 * (4.0f / 100)))
@@ -177,7 +177,7 @@ namespace WindowsPhoneGame2
             TXYZ nar = getCurve(MyPosition, (10 + MyPosition), winkel1, winkel2);
 
             int kurve = 0;
-            int carxx = 530;
+            int carY = 530;
             int carpos = -49;
             int kurvex = 0;
 
@@ -270,7 +270,7 @@ namespace WindowsPhoneGame2
 
             if (carTyp == 0)
             {
-                carxx = 523;
+                carY = 523;
                 int kwx = 115;
                 int kwx2 = -kurve * 2;
                 int kwx3 = kurve * 2;
@@ -281,25 +281,25 @@ namespace WindowsPhoneGame2
                 int krad = (int)(MyPosition) % 2;
                 if (kurve < 4)
                 {
-                    sb.Draw(fcar, new Rectangle(halfwidth - 176 + kurvex, carxx + carpos + 145, 366, 90), new Rectangle(312, 0, 366, 90), GammaColor.gammaColor);
+                    sb.Draw(fcar, new Rectangle(halfwidth - 176 + kurvex, carY + carpos + 145, 366, 90), new Rectangle(312, 0, 366, 90), GammaColor.gammaColor);
                 }
 
                 if (kurve == 0)
                 {
-                    sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx4 + kurvex, carxx + 20, 64, 128), new Rectangle(krad * 64, 0, 64, 128), GammaColor.gammaColor);
-                    sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx5 + kurvex, carxx + 20, 64, 128), new Rectangle(64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
+                    sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx4 + kurvex, carY + 20, 64, 128), new Rectangle(krad * 64, 0, 64, 128), GammaColor.gammaColor);
+                    sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx5 + kurvex, carY + 20, 64, 128), new Rectangle(64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
                 }
                 else
                 {
                     if (kurverechts)
                     {
-                        sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx4 + kurvex, carxx + 20 - kwx2, 64, 128), new Rectangle(kurve * 128 + krad * 64, 0, 64, 128), GammaColor.gammaColor);
-                        sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx5 + kurvex, carxx + 20 - kwx3, 64, 128), new Rectangle(kurve * 128 + krad * 64, 0, 64, 128), GammaColor.gammaColor);
+                        sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx4 + kurvex, carY + 20 - kwx2, 64, 128), new Rectangle(kurve * 128 + krad * 64, 0, 64, 128), GammaColor.gammaColor);
+                        sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx5 + kurvex, carY + 20 - kwx3, 64, 128), new Rectangle(kurve * 128 + krad * 64, 0, 64, 128), GammaColor.gammaColor);
                     }
                     else
                     {
-                        sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx5 + kurvex, carxx + 20 - kwx3, 64, 128), new Rectangle(kurve * 128 + 64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
-                        sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx4 + kurvex, carxx + 20 - kwx2, 64, 128), new Rectangle(kurve * 128 + 64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
+                        sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx5 + kurvex, carY + 20 - kwx3, 64, 128), new Rectangle(kurve * 128 + 64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
+                        sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx4 + kurvex, carY + 20 - kwx2, 64, 128), new Rectangle(kurve * 128 + 64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
                     }
                 }
 
@@ -307,24 +307,24 @@ namespace WindowsPhoneGame2
                 {
                     if (kurverechts == false)
                     {
-                        sb.Draw(fcar, new Rectangle(halfwidth - 156 + kurvex, carxx + carpos + diffy, 312, 206), new Rectangle(xx, kurve * 206, 312, 206), GammaColor.gammaColor);
+                        sb.Draw(fcar, new Rectangle(halfwidth - 156 + kurvex, carY + carpos + diffy, 312, 206), new Rectangle(brakeX, kurve * 206, 312, 206), GammaColor.gammaColor);
 
                     }
                     else
                     {
-                        sb.Draw(fcar, new Rectangle(halfwidth - 156 + kurvex, carxx + carpos + diffy, 312, 206), new Rectangle(312 + xx, kurve * 206, -312, 206), GammaColor.gammaColor);
-                        sb.Draw(fcar, new Rectangle(halfwidth - 156 + kurvex + 111, carxx + carpos + diffy + 100, 100, 60), new Rectangle(316, kurve * 206 + 100, 100, 60), GammaColor.gammaColor);
+                        sb.Draw(fcar, new Rectangle(halfwidth - 156 + kurvex, carY + carpos + diffy, 312, 206), new Rectangle(312 + brakeX, kurve * 206, -312, 206), GammaColor.gammaColor);
+                        sb.Draw(fcar, new Rectangle(halfwidth - 156 + kurvex + 111, carY + carpos + diffy + 100, 100, 60), new Rectangle(316, kurve * 206 + 100, 100, 60), GammaColor.gammaColor);
                     }
                 }
                 else
                 {
                     if (kurverechts == false)
                     {
-                        sb.Draw(fcar, new Rectangle(halfwidth - 196 + kurvex - 60, carxx + carpos + 15, 392, 200), new Rectangle(0, 823, 392, 200), GammaColor.gammaColor);
+                        sb.Draw(fcar, new Rectangle(halfwidth - 196 + kurvex - 60, carY + carpos + 15, 392, 200), new Rectangle(0, 823, 392, 200), GammaColor.gammaColor);
                     }
                     else
                     {
-                        sb.Draw(fcar, new Rectangle(halfwidth - 196 + kurvex + 60, carxx + carpos + 15, 392, 200), new Rectangle(392, 823, -392, 200), GammaColor.gammaColor);
+                        sb.Draw(fcar, new Rectangle(halfwidth - 196 + kurvex + 60, carY + carpos + 15, 392, 200), new Rectangle(392, 823, -392, 200), GammaColor.gammaColor);
                     }
                 }
             }
@@ -341,26 +341,26 @@ namespace WindowsPhoneGame2
                 int krad = (int)(MyPosition) % 2;
                 if (kurve < 4)
                 {
-                    sb.Draw(fcar2, new Rectangle(halfwidth - 176 + kurvex, carxx + carpos + 145, 366, 90), new Rectangle(312, 0, 366, 90), GammaColor.gammaColor);
+                    sb.Draw(fcar2, new Rectangle(halfwidth - 176 + kurvex, carY + carpos + 145, 366, 90), new Rectangle(312, 0, 366, 90), GammaColor.gammaColor);
                 }
 
                 if (kurve == 0)
                 {
-                    sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx4 + kurvex, carxx + 20, 64, 128), new Rectangle(krad * 64, 0, 64, 128), GammaColor.gammaColor);
-                    sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx5 + kurvex, carxx + 20, 64, 128), new Rectangle(64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
+                    sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx4 + kurvex, carY + 20, 64, 128), new Rectangle(krad * 64, 0, 64, 128), GammaColor.gammaColor);
+                    sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx5 + kurvex, carY + 20, 64, 128), new Rectangle(64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
                 }
                 else
                 {
                     if (kurve < 4)
                         if (kurverechts)
                         {
-                            sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx4 + kurvex, carxx + 20 - kwx2, 64, 128), new Rectangle(kurve * 128 + krad * 64, 0, 64, 128), GammaColor.gammaColor);
-                            sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx5 + kurvex, carxx + 20 - kwx3, 64, 128), new Rectangle(kurve * 128 + krad * 64, 0, 64, 128), GammaColor.gammaColor);
+                            sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx4 + kurvex, carY + 20 - kwx2, 64, 128), new Rectangle(kurve * 128 + krad * 64, 0, 64, 128), GammaColor.gammaColor);
+                            sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx5 + kurvex, carY + 20 - kwx3, 64, 128), new Rectangle(kurve * 128 + krad * 64, 0, 64, 128), GammaColor.gammaColor);
                         }
                         else
                         {
-                            sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx5 + kurvex, carxx + 20 - kwx3, 64, 128), new Rectangle(kurve * 128 + 64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
-                            sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx4 + kurvex, carxx + 20 - kwx2, 64, 128), new Rectangle(kurve * 128 + 64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
+                            sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx5 + kurvex, carY + 20 - kwx3, 64, 128), new Rectangle(kurve * 128 + 64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
+                            sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx4 + kurvex, carY + 20 - kwx2, 64, 128), new Rectangle(kurve * 128 + 64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
                         }
                 }
 
@@ -368,24 +368,24 @@ namespace WindowsPhoneGame2
                 {
                     if (kurverechts == false)
                     {
-                        sb.Draw(fcar2, new Rectangle(halfwidth - 156 + kurvex, carxx + carpos + diffy, 312, 206), new Rectangle(xx, kurve * 206, 312, 206), GammaColor.gammaColor);
+                        sb.Draw(fcar2, new Rectangle(halfwidth - 156 + kurvex, carY + carpos + diffy, 312, 206), new Rectangle(brakeX, kurve * 206, 312, 206), GammaColor.gammaColor);
 
                     }
                     else
                     {
-                        sb.Draw(fcar2, new Rectangle(halfwidth - 156 + kurvex, carxx + carpos + diffy, 312, 206), new Rectangle(312 + xx, kurve * 206, -312, 206), GammaColor.gammaColor);
-                        sb.Draw(fcar2, new Rectangle(halfwidth - 156 + kurvex + 111, carxx + carpos + diffy + 100, 100, 60), new Rectangle(316, kurve * 206 + 100, 100, 60), GammaColor.gammaColor);
+                        sb.Draw(fcar2, new Rectangle(halfwidth - 156 + kurvex, carY + carpos + diffy, 312, 206), new Rectangle(312 + brakeX, kurve * 206, -312, 206), GammaColor.gammaColor);
+                        sb.Draw(fcar2, new Rectangle(halfwidth - 156 + kurvex + 111, carY + carpos + diffy + 100, 100, 60), new Rectangle(316, kurve * 206 + 100, 100, 60), GammaColor.gammaColor);
                     }
                 }
                 else
                 {
                     if (kurverechts == false)
                     {
-                        sb.Draw(fcar2, new Rectangle(halfwidth - 196 + kurvex - 60, carxx + carpos + 15, 392, 200), new Rectangle(0, 823, 392, 200), GammaColor.gammaColor);
+                        sb.Draw(fcar2, new Rectangle(halfwidth - 196 + kurvex - 60, carY + carpos + 15, 392, 200), new Rectangle(0, 823, 392, 200), GammaColor.gammaColor);
                     }
                     else
                     {
-                        sb.Draw(fcar2, new Rectangle(halfwidth - 196 + kurvex + 60, carxx + carpos + 15, 392, 200), new Rectangle(392, 823, -392, 200), GammaColor.gammaColor);
+                        sb.Draw(fcar2, new Rectangle(halfwidth - 196 + kurvex + 60, carY + carpos + 15, 392, 200), new Rectangle(392, 823, -392, 200), GammaColor.gammaColor);
                     }
 
                 }
@@ -404,50 +404,50 @@ namespace WindowsPhoneGame2
                 int krad = (int)(MyPosition) % 2;
                 if (kurve < 4)
                 {
-                    sb.Draw(fcar3, new Rectangle(halfwidth - 176 + kurvex, carxx + carpos + 145, 366, 90), new Rectangle(312, 0, 366, 90), GammaColor.gammaColor);
+                    sb.Draw(fcar3, new Rectangle(halfwidth - 176 + kurvex, carY + carpos + 145, 366, 90), new Rectangle(312, 0, 366, 90), GammaColor.gammaColor);
                 }
 
                 if (kurve == 0)
                 {
-                    sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx4 + kurvex, carxx + 20, 64, 128), new Rectangle(krad * 64, 0, 64, 128), GammaColor.gammaColor);
-                    sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx5 + kurvex, carxx + 20, 64, 128), new Rectangle(64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
+                    sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx4 + kurvex, carY + 20, 64, 128), new Rectangle(krad * 64, 0, 64, 128), GammaColor.gammaColor);
+                    sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx5 + kurvex, carY + 20, 64, 128), new Rectangle(64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
                 }
                 else
                 {
                     if (kurve < 4)
                         if (kurverechts)
                         {
-                            sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx4 + kurvex, carxx + 20 - kwx2, 64, 128), new Rectangle(kurve * 128 + krad * 64, 0, 64, 128), GammaColor.gammaColor);
-                            sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx5 + kurvex, carxx + 20 - kwx3, 64, 128), new Rectangle(kurve * 128 + krad * 64, 0, 64, 128), GammaColor.gammaColor);
+                            sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx4 + kurvex, carY + 20 - kwx2, 64, 128), new Rectangle(kurve * 128 + krad * 64, 0, 64, 128), GammaColor.gammaColor);
+                            sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx5 + kurvex, carY + 20 - kwx3, 64, 128), new Rectangle(kurve * 128 + krad * 64, 0, 64, 128), GammaColor.gammaColor);
                         }
                         else
                         {
-                            sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx5 + kurvex, carxx + 20 - kwx3, 64, 128), new Rectangle(kurve * 128 + 64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
-                            sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx4 + kurvex, carxx + 20 - kwx2, 64, 128), new Rectangle(kurve * 128 + 64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
+                            sb.Draw(reifen, new Rectangle(halfwidth - kwx - 32 - kwx5 + kurvex, carY + 20 - kwx3, 64, 128), new Rectangle(kurve * 128 + 64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
+                            sb.Draw(reifen, new Rectangle(halfwidth + kwx - 32 + kwx4 + kurvex, carY + 20 - kwx2, 64, 128), new Rectangle(kurve * 128 + 64 + krad * 64, 0, -64, 128), GammaColor.gammaColor);
                         }
                 }
                 if (kurve < 4)
                 {
                     if (kurverechts == false)
                     {
-                        sb.Draw(fcar3, new Rectangle(halfwidth - 156 + kurvex, carxx + carpos + diffy, 312, 206), new Rectangle(xx, kurve * 206, 312, 206), GammaColor.gammaColor);
+                        sb.Draw(fcar3, new Rectangle(halfwidth - 156 + kurvex, carY + carpos + diffy, 312, 206), new Rectangle(brakeX, kurve * 206, 312, 206), GammaColor.gammaColor);
 
                     }
                     else
                     {
-                        sb.Draw(fcar3, new Rectangle(halfwidth - 156 + kurvex, carxx + carpos + diffy, 312, 206), new Rectangle(312 + xx, kurve * 206, -312, 206), GammaColor.gammaColor);
-                        sb.Draw(fcar3, new Rectangle(halfwidth - 156 + kurvex + 114, carxx + carpos + diffy + 100, 100, 60), new Rectangle(316, kurve * 206 + 100, 100, 60), GammaColor.gammaColor);
+                        sb.Draw(fcar3, new Rectangle(halfwidth - 156 + kurvex, carY + carpos + diffy, 312, 206), new Rectangle(312 + brakeX, kurve * 206, -312, 206), GammaColor.gammaColor);
+                        sb.Draw(fcar3, new Rectangle(halfwidth - 156 + kurvex + 114, carY + carpos + diffy + 100, 100, 60), new Rectangle(316, kurve * 206 + 100, 100, 60), GammaColor.gammaColor);
                     }
                 }
                 else
                 {
                     if (kurverechts == false)
                     {
-                        sb.Draw(fcar3, new Rectangle(halfwidth - 196 + kurvex - 60, carxx + carpos + 15, 392, 200), new Rectangle(0, 823, 392, 200), GammaColor.gammaColor);
+                        sb.Draw(fcar3, new Rectangle(halfwidth - 196 + kurvex - 60, carY + carpos + 15, 392, 200), new Rectangle(0, 823, 392, 200), GammaColor.gammaColor);
                     }
                     else
                     {
-                        sb.Draw(fcar3, new Rectangle(halfwidth - 196 + kurvex + 60, carxx + carpos + 15, 392, 200), new Rectangle(392, 823, -392, 200), GammaColor.gammaColor);
+                        sb.Draw(fcar3, new Rectangle(halfwidth - 196 + kurvex + 60, carY + carpos + 15, 392, 200), new Rectangle(392, 823, -392, 200), GammaColor.gammaColor);
                     }
 
                 }
@@ -456,21 +456,21 @@ namespace WindowsPhoneGame2
         public void drawBack(SpriteBatch sb)
         {
             float cameradistance = 5.0f / (2.0f / halfheight);
-            float testwinkel1 = getWinkel1(MyPosition);
-            float testwinkel2 = getWinkel2(MyPosition);
-            TXYZ nar = getCurve(MyPosition, cameradistance + MyPosition, testwinkel1, testwinkel2);
+            float winkel1 = getWinkel1(MyPosition);
+            float winkel2 = getWinkel2(MyPosition);
+            TXYZ nar = getCurve(MyPosition, cameradistance + MyPosition, winkel1, winkel2);
 
             //upscroll
-            int testscrollup = (int)(((nar.z + camUp) * multiplier) / cameradistance);
+            int scrollUp = (int)(((nar.z + camUp) * multiplier) / cameradistance);
 
-            double tw = testwinkel1;
+            double tw = winkel1;
             tw += Math.PI / 2;
 
             tw %= 2 * Math.PI;
-            double testscroll2 = -(tw / (2 * Math.PI)) * 5 * 2048f;
+            double skyScroll = -(tw / (2 * Math.PI)) * 5 * 2048f;
             tw = -(tw / (2 * Math.PI)) * 6 * 2048f;
 
-            hintergrund.drawBack(sb, (int)(tw), (int)(testscroll2), testscrollup + halfheight);
+            hintergrund.drawBack(sb, (int)(tw), (int)(skyScroll), scrollUp + halfheight);
         }
     }
 }
