@@ -346,30 +346,30 @@ namespace WindowsPhoneGame2
                 // from 30 to 1 it slides out to the left.
                 if (checkpointcounter > 90) 
                 {
-                    sb.Draw(checkpoint, new Vector2((1280 - checkpoint.Width) / 2 + (checkpointcounter - 90) * (checkpointcounter - 90), 280), GammaColor.gammaColor);
+                    sb.Draw(checkpoint, new Vector2((wwidth - checkpoint.Width) / 2 + (checkpointcounter - 90) * (checkpointcounter - 90), 280), GammaColor.gammaColor);
                 }
                 if (checkpointcounter <= 90 && checkpointcounter > 30) 
                 {
-                    sb.Draw(checkpoint, new Vector2((1280 - checkpoint.Width) / 2, 280), GammaColor.gammaColor);
+                    sb.Draw(checkpoint, new Vector2((wwidth - checkpoint.Width) / 2, 280), GammaColor.gammaColor);
                 }
                 if (checkpointcounter <= 30 && checkpointcounter > 0) 
                 {
-                    sb.Draw(checkpoint, new Vector2((1280 - checkpoint.Width) / 2 - (30 - checkpointcounter) * (30 - checkpointcounter), 280), GammaColor.gammaColor);
+                    sb.Draw(checkpoint, new Vector2((wwidth - checkpoint.Width) / 2 - (30 - checkpointcounter) * (30 - checkpointcounter), 280), GammaColor.gammaColor);
                 }
             }
             else
             {
                 if (checkpointcounter > 90)
                 {
-                    sb.Draw(congrats, new Vector2((1280 - congrats.Width) / 2 + (checkpointcounter - 90) * (checkpointcounter - 90), 280), GammaColor.gammaColor);
+                    sb.Draw(congrats, new Vector2((wwidth - congrats.Width) / 2 + (checkpointcounter - 90) * (checkpointcounter - 90), 280), GammaColor.gammaColor);
                 }
                 if (checkpointcounter <= 90 && checkpointcounter > 30)
                 {
-                    sb.Draw(congrats, new Vector2((1280 - congrats.Width) / 2, 280), GammaColor.gammaColor);
+                    sb.Draw(congrats, new Vector2((wwidth - congrats.Width) / 2, 280), GammaColor.gammaColor);
                 }
                 if (checkpointcounter <= 30 && checkpointcounter > 0)
                 {
-                    sb.Draw(congrats, new Vector2((1280 - congrats.Width) / 2 - (30 - checkpointcounter) * (30 - checkpointcounter), 280), GammaColor.gammaColor);
+                    sb.Draw(congrats, new Vector2((wwidth - congrats.Width) / 2 - (30 - checkpointcounter) * (30 - checkpointcounter), 280), GammaColor.gammaColor);
                 }
             
 
@@ -540,17 +540,17 @@ namespace WindowsPhoneGame2
             }
             if (sorrycount > 0) 
             {
-                sb.Draw(sorry, new Vector2((1280 - sorry.Width) / 2, 200), GammaColor.gammaColor);
+                sb.Draw(sorry, new Vector2((wwidth - sorry.Width) / 2, 200), GammaColor.gammaColor);
             }
             // The ready sign shows from 126 to 222; the go sign shows after 222 only early in the
             // race (time at least 84, position under 7000).
             if (startWait > 125 && startWait <= 222) 
             {
-                sb.Draw(readysign, new Vector2((640 - readysign.Width/2), 280), GammaColor.gammaColor);
+                sb.Draw(readysign, new Vector2((halfwidth - readysign.Width/2), 280), GammaColor.gammaColor);
             }
             if (startWait > 222 && playTime >= 84 && MyPosition < 7000)
             {
-                sb.Draw(gosign, new Vector2((640 - gosign.Width / 2), 280), GammaColor.gammaColor);
+                sb.Draw(gosign, new Vector2((halfwidth - gosign.Width / 2), 280), GammaColor.gammaColor);
             }
         }
 
