@@ -319,10 +319,10 @@ namespace WindowsPhoneGame2
 
 
             // Only speed above half of the gear's top speed pushes the car outward in bends.
-            float maxspeed = MySpeed - (confMaxSpeedte / 2f);
-            if (maxspeed < 0f) maxspeed = 0f;
+            float overHalfSpeed = MySpeed - (confMaxSpeedte / 2f);
+            if (overHalfSpeed < 0f) overHalfSpeed = 0f;
 
-            float addSteerRest = diffc1 * 0.14f * maxspeed * (-1);
+            float addSteerRest = diffc1 * 0.14f * overHalfSpeed * (-1);
 
 
           
@@ -1207,11 +1207,11 @@ namespace WindowsPhoneGame2
 
                     crowdInstance.Volume = (crowdVolume / 80f) * Global.soundVol;
 
-                    int ss1 = (int)(MyPosition / 100);
+                    int tile = (int)(MyPosition / 100);
 
                     // The crowd sound fades toward 60 while the current or next stripe is of type
                     // 1.
-                    if (stripeDesc[ss1] == 1 || stripeDesc[ss1 + 1] == 1)
+                    if (stripeDesc[tile] == 1 || stripeDesc[tile + 1] == 1)
                     {
                         if (crowdVolume < 60) crowdVolume += 1;
                     }
